@@ -1,0 +1,6 @@
+namespace IOFlasher
+{
+    public partial class App : System.Windows.Application
+    {
+    }
+}
