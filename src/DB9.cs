@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Linq;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using IOFlasher.UI;
 
 namespace IOFlasher
@@ -102,6 +101,23 @@ namespace IOFlasher
             public static byte HEADER0 = 0x49;
             public static byte HEADER1 = 0x4F;
             public static byte FOOTER = 0xFF;
+        }
+        /// <summary>
+        /// States the erase window leaves for the reply: the erase is awaited as an ACK
+        /// (ClearErrorCmd), and the ACK completes an erase (ErraseIO_FlashCmd).
+        /// </summary>
+        public enum SPECIAL_CMD
+        {
+            ERASE_CMD_START = (int)Special_CMD_Type.ClearErrorCmd,
+            ERROR_OCCURED = (int)Special_CMD_Type.ErraseIO_FlashCmd,
+        }
+        /// <summary>
+        /// Memory whose erase a stored-block delete asks for; its ACK completes an erase, as the
+        /// unprotected delete does.
+        /// </summary>
+        public enum SELECTED_DEVICE_MEMORY
+        {
+            OPTION_BYTE = (int)Special_CMD_Type.ErraseIO_FlashCmd,
         }
         #endregion
 

@@ -10,13 +10,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
-using Be.Windows.Forms;
 
 using IOFlasher.Common;
 using IOFlasher.UI;
 using IOFlasher.Properties;
 
-using AutomationNamespace;
 
 
 namespace IOFlasher

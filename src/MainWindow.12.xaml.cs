@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
-using IOFlasher.Models;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Windows.Media;

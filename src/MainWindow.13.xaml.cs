@@ -1,4 +1,3 @@
-using Be.Windows.Forms;
 using SOLVONOR;
 using Newtonsoft.Json;
 using System;
@@ -18,7 +17,6 @@ using System.Windows.Controls;
 using static System.Net.Mime.MediaTypeNames;
 using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using TextBox = System.Windows.Controls.TextBox;
-using static Microsoft.WindowsAPICodePack.Shell.PropertySystem.SystemProperties.System;
 
 namespace IOFlasher
 {

@@ -581,7 +581,7 @@ namespace IOFlasher
                 {
                     byte[] byte_buff = ConfigurationCMD.config_Buffer();
                     Config_Model.Config_Buffer = byte_buff;
-                    sb = ConfigurationCMD.configBuffer(byte_buff);
+                    sb = clsCommon.configBuffer(byte_buff);
                 }
                 else if (Config_Model.G_DEVICE_FAMILY_NAME.Contains("STM32"))
                 {

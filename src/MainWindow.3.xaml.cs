@@ -1,5 +1,3 @@
-using Be.Windows.Forms;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Data;
 using System.Data.Common;

@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using IOFlasher.Common;
 using WinForms = System.Windows.Forms;
 using System.Linq;
-using Be.Windows.Forms;
 using System.Data.SQLite;
 
 namespace IOFlasher

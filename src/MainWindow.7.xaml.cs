@@ -1,7 +1,6 @@
 using System.Data.SQLite;
 using System.Windows;
 using System.Windows.Controls;
-using IOFlasher.Classes;
 using Be.Windows.Forms;
 using System.IO.IsolatedStorage;
 using Newtonsoft.Json;

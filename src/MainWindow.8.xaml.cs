@@ -1,4 +1,3 @@
-using Be.Windows.Forms;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

@@ -12,12 +12,9 @@ using System.Timers;
 using System.Windows.Threading;
 using System.Threading;
 using IOFlasher.UI;
-using DB9;
 using System.Windows.Forms;
 using System.Xml;
-using IOFlasher.Common;
 using Newtonsoft.Json;
-using Be.Windows.Forms;
 
 
 
@@ -420,7 +417,7 @@ namespace IOFlasher
         {
             // This registers the window with DB9, so serial-side code can call the Update_*
             // helpers on it.
-            DB9.DB9.GlobleClass.uc_MainWindow = this;
+            DB9.GlobleClass.uc_MainWindow = this;
         }     
 
      

@@ -149,10 +149,10 @@ namespace IOFlasher
                 // must reset it before another run can start.
                 if (IOFlasher_Timer.Prog_Btn_Pressed == false)
                 {
-                    clsserial.Counter = 0;
+                    db9.Counter = 0;
                     IOFlasher_Timer.Prog_Btn_Pressed = true;
-                    clsserial.pgbvalue = 0;
-                    clsserial.Special_cmd = false;
+                    db9.pgbvalue = 0;
+                    db9.Special_cmd = false;
                     FlashBuffer.Data_Byte_cntr = 0;
                     ((MainWindow)Application.Current.MainWindow).Pgbar.Minimum = 0;
                     // The progress bar's maximum is the flash size in bytes plus one data packet,
@@ -161,14 +161,14 @@ namespace IOFlasher
                     // FlashBuffer.Data_Pkt_size.
                     int len = int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber) + FlashBuffer.Data_Pkt_size;
                     ((MainWindow)Application.Current.MainWindow).Pgbar.Maximum = len;
-                    ((MainWindow)Application.Current.MainWindow).Pgbar.Value = clsserial.pgbvalue;
+                    ((MainWindow)Application.Current.MainWindow).Pgbar.Value = db9.pgbvalue;
                     if (txbsnport.Text != "")
                     {
-                        if (clsserial.PortName != txbsnport.Text)
-                            clsserial.PortName = txbsnport.Text;
-                        if (clsserial.OpenPort() == true)
+                        if (db9.PortName != txbsnport.Text)
+                            db9.PortName = txbsnport.Text;
+                        if (db9.OpenPort() == true)
                         {
-                            if (clsserial.IsOpen == true)
+                            if (db9.IsOpen == true)
                             {
 
                                 if (Config_Model.G_DEVICE_FAMILY_NAME.Contains("STM32"))
@@ -192,13 +192,13 @@ namespace IOFlasher
                                 // The receive and check buffers are cleared before sending so that
                                 // bytes left over from an earlier exchange are not taken as the
                                 // reply to this config packet.
-                                Array.Clear(clsserial.rxtx_Check_byte, 0, clsserial.rxtx_Check_byte.Length);
-                                clsserial.rxtx_Check_count = 0;
-                                Array.Clear(clsserial.BufferRX, 0, clsserial.BufferRX.Length);
+                                Array.Clear(db9.rxtx_Check_byte, 0, db9.rxtx_Check_byte.Length);
+                                db9.rxtx_Check_count = 0;
+                                Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);
                                 // The configuration buffer is sent first, and only afterwards is
                                 // the next state chosen. Previous_State records that the config
                                 // packet is the step now awaiting a reply.
-                                clsserial.send(Config_Model.Config_Buffer, 0, Config_Model.Config_Buffer.Length);
+                                db9.send(Config_Model.Config_Buffer, 0, Config_Model.Config_Buffer.Length);
                                 State.Previous_State = State.SEND_CONFIG_DATA;
                                 // Only the first memory region flagged "255" is queued, in the
                                 // order flash, then EEPROM, then option bytes. If none is flagged,
@@ -285,21 +285,21 @@ namespace IOFlasher
                 if (IOFlasher_Timer.Prog_Btn_Pressed == false)
                 {
                     IOFlasher_Timer.Prog_Btn_Pressed = true;
-                    clsserial.Special_cmd = false;
+                    db9.Special_cmd = false;
                     // The send address starts at FlashBuffer.startAddress and is overwritten by
                     // the region's base address if a region is queued below.
                     FlashBuffer.Mem_Adr2Send = FlashBuffer.startAddress;
                     FlashBuffer.Data_Byte_cntr = 0;
                     ((MainWindow)Application.Current.MainWindow).Pgbar.Minimum = 0;
                     ((MainWindow)Application.Current.MainWindow).Pgbar.Maximum = len;
-                    ((MainWindow)Application.Current.MainWindow).Pgbar.Value = clsserial.pgbvalue;
+                    ((MainWindow)Application.Current.MainWindow).Pgbar.Value = db9.pgbvalue;
                     if (txbsnport.Text != "")
                     {
-                        if (clsserial.PortName != txbsnport.Text)
-                            clsserial.PortName = txbsnport.Text;
-                        if (clsserial.OpenPort() == true)
+                        if (db9.PortName != txbsnport.Text)
+                            db9.PortName = txbsnport.Text;
+                        if (db9.OpenPort() == true)
                         {
-                            if (clsserial.IsOpen == true)
+                            if (db9.IsOpen == true)
                             {
 
                                 if (Config_Model.G_DEVICE_FAMILY_NAME.Contains("STM32"))
@@ -348,8 +348,8 @@ namespace IOFlasher
                                 }
                                 // Here the state is chosen before the config buffer is sent, which
                                 // is the reverse of Program_All_Tab.
-                                Array.Clear(clsserial.BufferRX, 0, clsserial.BufferRX.Length);
-                                clsserial.send(Config_Model.Config_Buffer, 0, Config_Model.Config_Buffer.Length);
+                                Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);
+                                db9.send(Config_Model.Config_Buffer, 0, Config_Model.Config_Buffer.Length);
                             }
                         }
                         else
@@ -894,10 +894,5 @@ namespace IOFlasher
             MessageBoxResult result = MessageBox.Show(text, SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question);
             return result;
         }
-        #region Fields
-
-        string _fileName;
-
-        #endregion
     }
 }

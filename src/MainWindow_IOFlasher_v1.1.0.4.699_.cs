@@ -1,21 +1,14 @@
-using IOFlasher.FlashLoader.STM32x;
 using System;
 using System.Dynamic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using IOFlasher.Communication.USB;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using IOFlasher.DLL.SQLite;
 using System.Data.SQLite;
 using System.IO;
-using IOFlasher.GlobalDatabase;
 using Newtonsoft.Json;
 
 using IOFlasher.Common;
-using Be.Windows.Forms;
-using IOFlasher.FlashLoader.STM8x;
 using System.Xml;
 
 namespace IOFlasher

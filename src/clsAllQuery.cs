@@ -2,7 +2,6 @@ using System;
 using nsCommon;
 using System.Data;
 using System.Collections.Generic;
-using DB9.GlobleClass;
 using System.IO;
 
 namespace IOFlasher

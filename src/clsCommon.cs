@@ -9,7 +9,6 @@ using System.Linq;
 using System.Xml;
 using System.Globalization;
 using System.Windows.Controls;
-using DB9.GlobleClass;
 using System.Net.NetworkInformation;
 
 namespace IOFlasher

@@ -1,10 +1,8 @@
 using System.Data.SQLite;
 using Newtonsoft.Json;
 using System;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System.Net.NetworkInformation;
-using DB9.GlobleClass;
+using static IOFlasher.DB9;
 
 namespace IOFlasher
 {

@@ -429,14 +429,15 @@ namespace IOFlasher
     /// </summary>
     public class State
     {
-        public static int SEND_CONFIG_DATA = 0;
-        public static int SEND_FLASH_DATA = 1;
-        public static int SEND_EEPROM_DATA = 2;
-        public static int SEND_OPTION_BYTE_DATA = 3;
-        public static int SEND_EXIT = 4;
-        public static int RESTART_NEW_PROG = 5;
-        public static int DEFAULT = 6;
-        public static int SEND_PROTECT_CMD = 7;
+        public const int SEND_CONFIG_DATA = 0;
+        public const int SEND_FLASH_DATA = 1;
+        public const int SEND_EEPROM_DATA = 2;
+        public const int SEND_OPTION_BYTE_DATA = 3;
+        public const int SEND_EXIT = 4;
+        public const int RESTART_NEW_PROG = 5;
+        public const int DEFAULT = 6;
+        public const int SEND_PROTECT_CMD = 7;
+        public const int NO_COMMAND = 8;
         public static int Current_State
         {
             get;

@@ -8,7 +8,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
-using IOFlasher.Common;
 using IOFlasher.UI;
 using IOFlasher.Form;
 using System.Security;
@@ -370,7 +369,7 @@ namespace IOFlasher.Form
             //Config Buffer Print
 
             StringBuilder stCBuffer = new StringBuilder();
-            stCBuffer = ConfigurationCMD.configBuffer(buff);
+            stCBuffer = clsCommon.configBuffer(buff);
             String strCBuffer = stCBuffer.ToString();
 
         }

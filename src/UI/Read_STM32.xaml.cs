@@ -1,4 +1,4 @@
-using DB9;
+using static IOFlasher.DB9;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -26,7 +26,7 @@ namespace IOFlasher.UI
         private void Window_Closed_1(object sender, EventArgs e)
         {
             // Closing clears the shared read-back buffer, so a later read starts empty.
-            IOFlasher.Common.Config_Model.Read_Config_Buff.Clear();
+            IOFlasher.Config_Model.Read_Config_Buff.Clear();
         }
         /// <summary>
         /// This may be called from a non-UI thread, so the rebuild is queued to the dispatcher.

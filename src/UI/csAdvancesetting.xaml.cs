@@ -1,10 +1,8 @@
 using IOFlasher.Common;
-using IOFlasher.Communication;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using static IOFlasher.Common.Config_Model;
 using System.Text.RegularExpressions;
 
 namespace IOFlasher.UI

@@ -1,4 +1,4 @@
-using DB9;
+using static IOFlasher.DB9;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -487,7 +487,7 @@ namespace IOFlasher.UI
             ConfigurationCMD.datafatch();
             ConfigurationBL.New_Config(config_buffer);
             StringBuilder strBytes = new StringBuilder();
-            strBytes = ConfigurationCMD.configBuffer(config_Buffer);
+            strBytes = clsCommon.configBuffer(config_Buffer);
             string buffstring = strBytes.ToString();
         }
 

@@ -1,6 +1,4 @@
 using IOFlasher.Common;
-using IOFlasher.DAL.Repository;
-using stlink;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
