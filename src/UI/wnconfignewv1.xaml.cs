@@ -1047,7 +1047,7 @@ namespace IOFlasher.UI
                         text2 = text2.Replace("-", "");
                         File.AppendAllText(clsCommon.AppPath(clsCommon.Default_File_name), text2 + Environment.NewLine);
                     }
-                    string text3 = clsSecurity.CalculateMD5(clsCommon.Default_File_name);
+                    string text3 = clsSecurity.CalculateMD5(clsCommon.AppPath(clsCommon.Default_File_name));
                     // The window closes only on a successful save; any exception is swallowed and
                     // leaves it open.
                     base.Close();
