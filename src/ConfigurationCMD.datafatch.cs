@@ -63,8 +63,6 @@ namespace IOFlasher
                 win.txtblversion.Text = Config_Model.BL_Version;
                 Show_Flag(win.imgVD, Config_Model.Verify_Device_ID);
                 win.txbComTyp.Text = Config_Model.Comm_Protocol == "0" ? "SWD" : "JTAG";
-                // Speeds are hex kHz: 64, 1F4, 3E8.
-                win.txbComSiz.Text = Convert.ToInt32(Config_Model.Comm_Protocol_Speed ?? "0", 16) + " KHz";
                 Show_Flag(win.imgPOTB, Config_Model.Mem3_Burn_Mem);
                 Show_Flag(win.imgUBP, Config_Model.Unprotect_B4_Prog);
                 Show_Flag(win.imgMFG, Config_Model.Mfg_Data_Enable);
@@ -75,6 +73,8 @@ namespace IOFlasher
                 win.txbEnrkS.Text = Config_Model.EncyptioKey_Size == "1" ? "192" : Config_Model.EncyptioKey_Size == "2" ? "256" : "128";
                 win.txbnoEK.Text = Config_Model.NoOf_EncyptioKey;
                 win.txbEnrAdr.Text = Config_Model.EncyptioKey_Addr;
+                // Speeds are hex kHz: 64, 1F4, 3E8.
+                win.txbComSiz.Text = Convert.ToInt32(Config_Model.Comm_Protocol_Speed ?? "0", 16) + " KHz";
             }
             catch { }
 
