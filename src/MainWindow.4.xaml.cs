@@ -500,7 +500,7 @@ namespace IOFlasher
             {
                 conn = new SQLiteConnection(clsDataConnection.connectionstring);
                 conn.Open();
-                conn.ChangePassword("DB_PASSWORD_PLACEHOLDER");
+                conn.ChangePassword("YOUR_DB_PASSWORD");
                 conn.Close();
             }
             catch
