@@ -808,6 +808,8 @@ namespace IOFlasher
                                 DB9.GlobleClass.uc_MainWindow.Update(Config_Model.Real_data_display);
                                 DB9.GlobleClass.uc_MainWindow.Update_logfile_n_logwin("Read Serial No " + Config_Model.Real_data_display); 
                             }
+                            else
+                                DB9.GlobleClass.wn_Monitor.Update(DB9.GlobleClass.wn_Monitor.txbrdserial, Config_Model.Real_data_display);
                             DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         }
                         else
@@ -833,6 +835,8 @@ namespace IOFlasher
                             {
                                 DB9.GlobleClass.uc_MainWindow.Update_targetvolt(Config_Model.Real_data_display);
                             }
+                            else
+                                DB9.GlobleClass.wn_Monitor.Update(DB9.GlobleClass.wn_Monitor.txbrdtarvolt, Config_Model.Real_data_display);
                         }
                         DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         break;
@@ -853,6 +857,8 @@ namespace IOFlasher
                                 DB9.GlobleClass.uc_MainWindow.Update_logfile_n_logwin("Read Chip Count " + Config_Model.Real_data_display);
                              
                             }
+                            else
+                                DB9.GlobleClass.wn_Monitor.Update(DB9.GlobleClass.wn_Monitor.txbrdcpcount, Config_Model.Real_data_display);
                             DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         }
                         DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
@@ -1290,6 +1296,7 @@ namespace IOFlasher
                             }
                             else
                             {
+                                DB9.GlobleClass.wn_Monitor.Update(DB9.GlobleClass.wn_Monitor.txbrdserial, Config_Model.Real_data_display);
                             }
                             DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         }
@@ -1313,6 +1320,8 @@ namespace IOFlasher
                             {
                                 DB9.GlobleClass.uc_MainWindow.Update_targetvolt(Config_Model.Real_data_display);
                             }
+                            else
+                                DB9.GlobleClass.wn_Monitor.Update(DB9.GlobleClass.wn_Monitor.txbrdtarvolt, Config_Model.Real_data_display);
                         }
                         DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         break;
@@ -1333,6 +1342,7 @@ namespace IOFlasher
                             }
                             else
                             {
+                                DB9.GlobleClass.wn_Monitor.Update(DB9.GlobleClass.wn_Monitor.txbrdcpcount, Config_Model.Real_data_display);
                             }
                             DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         }

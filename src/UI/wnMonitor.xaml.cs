@@ -20,6 +20,28 @@ namespace IOFlasher.UI
         {
             ((MainWindow)Application.Current.MainWindow).main_win.IsEnabled = true;
             Config_Model.isMainEnanle = true;
+            DB9.GlobleClass.wn_Monitor = null;
+        }
+
+        /// <summary>
+        /// The window registers itself on load, so DB9 shows the replies to its requests here.
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            DB9.GlobleClass.wn_Monitor = this;
+        }
+
+        /// <summary>
+        /// Shows a reply in one of this window's boxes and adds it to the log below them. DB9 calls
+        /// this from the port's thread, so the change is queued to the dispatcher.
+        /// </summary>
+        public void Update(TextBlock box, string sn)
+        {
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Threading.ThreadStart(() =>
+            {
+                box.Text = sn;
+                monitorBox.AppendText(sn + "\r");
+            }));
         }
 
         /// <summary>
