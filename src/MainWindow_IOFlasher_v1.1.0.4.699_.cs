@@ -109,51 +109,7 @@ namespace IOFlasher
 
 
 
-            // With a null encoding the writer uses UTF-8.
-            XmlTextWriter writer = new XmlTextWriter(fn, null);
-
-            writer.WriteStartDocument();
-            writer.WriteStartElement("IOFlasherProject");
-            writer.WriteString("\n");
-            writer.WriteComment("IOFlasher Project");
-            writer.WriteString("\n");
-            writer.WriteElementString("ProjectName", projname.Replace(" ", ""));
-            writer.WriteString("\n");
-
-            writer.WriteElementString("ProjectType", "ApplicationType");
-            writer.WriteString("\n");
-
-            writer.WriteElementString("Config", stringConfig);
-            writer.WriteString("\n");
-            // The second argument of WriteStartElement is a namespace URI, so the file name
-            // becomes the namespace of this "File" element. The "File" elements are left open and
-            // nest inside each other.
-            writer.WriteStartElement("File", Config_Model.Flash_File_Name);
-            writer.WriteString("\n");
-            writer.WriteElementString("Flash", stringFlash);
-            writer.WriteString("\n");
-            writer.WriteStartElement("File", Config_Model.EEPROM_File_Name);
-            writer.WriteString("\n");
-            writer.WriteElementString("EEPROM", stringEeprom);
-            writer.WriteString("\n");
-            writer.WriteStartElement("File", "Option Byte");
-            writer.WriteString("\n");
-
-            writer.WriteElementString("Opt", stringOption);
-            writer.WriteString("\n");
-
-            writer.WriteStartElement("File", "Checksum");
-            writer.WriteString("\n");
-            // The checksum covers the four hex strings joined in exactly this order. A reader must
-            // join them in the same order for the MD5 to match.
-            writer.WriteElementString("checksum", clsSecurity.CalculateMD5_create(stringConfig + stringFlash + stringEeprom + stringOption));
-            writer.WriteString("\n");
-
-            // This closes only the innermost "File" element. WriteEndDocument then closes the
-            // remaining open elements.
-            writer.WriteEndElement();
-            writer.WriteEndDocument();
-            writer.Close();
+            IOFlasher.Common.clsFile.Write_IOProject(fn, projname, stringConfig, stringFlash, stringEeprom, stringOption, Config_Model.Flash_File_Name, Config_Model.EEPROM_File_Name);
         }
 
     }

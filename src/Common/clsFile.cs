@@ -42,40 +42,60 @@ namespace IOFlasher.Common
             byte[] optDataByte = ConfigurationCMD.StringToByteArray((Config_Model.Option_byte_text_data ?? "").Replace(" ", ""));
             string stringOption = BitConverter.ToString(clsSecurity.Encrypt(optDataByte)).Replace("-", "");
 
-            // The element layout of write_data_config_default_pro: the File elements nest, and
-            // WriteEndDocument closes them.
-            using (XmlTextWriter writer = new XmlTextWriter(Path.Combine(folder, "Default.ioproj"), null))
-            {
-                writer.WriteStartDocument();
-                writer.WriteStartElement("IOFlasherProject");
-                writer.WriteString("\n");
-                writer.WriteComment("IOFlasher Project");
-                writer.WriteString("\n");
-                writer.WriteElementString("ProjectName", "Default");
-                writer.WriteString("\n");
-                writer.WriteElementString("ProjectType", "ApplicationType");
-                writer.WriteString("\n");
-                writer.WriteElementString("Config", stringConfig);
-                writer.WriteString("\n");
-                writer.WriteStartElement("File", "");
-                writer.WriteString("\n");
-                writer.WriteElementString("Flash", stringFlash);
-                writer.WriteString("\n");
-                writer.WriteStartElement("File", "");
-                writer.WriteString("\n");
-                writer.WriteElementString("EEPROM", stringEeprom);
-                writer.WriteString("\n");
-                writer.WriteStartElement("File", "Option Byte");
-                writer.WriteString("\n");
-                writer.WriteElementString("Opt", stringOption);
-                writer.WriteString("\n");
-                writer.WriteStartElement("File", "Checksum");
-                writer.WriteString("\n");
-                writer.WriteElementString("checksum", clsSecurity.CalculateMD5_create(stringConfig + stringFlash + stringEeprom + stringOption));
-                writer.WriteString("\n");
-                writer.WriteEndElement();
-                writer.WriteEndDocument();
-            }
+            Write_IOProject(Path.Combine(folder, "Default.ioproj"), "Default", stringConfig, stringFlash, stringEeprom, stringOption, "", "");
+        }
+
+        /// <summary>
+        /// Writes a project file: the encrypted buffers as hex text, the flash and EEPROM file
+        /// names as the namespaces of their File elements, and the MD5 of the four texts.
+        /// </summary>
+        public static void Write_IOProject(string fn, string projname, string stringConfig, string stringFlash, string stringEeprom, string stringOption, string flashFileName, string eepromFileName)
+        {
+            // With a null encoding the writer uses UTF-8.
+            XmlTextWriter writer = new XmlTextWriter(fn, null);
+
+            writer.WriteStartDocument();
+            writer.WriteStartElement("IOFlasherProject");
+            writer.WriteString("\n");
+            writer.WriteComment("IOFlasher Project");
+            writer.WriteString("\n");
+            writer.WriteElementString("ProjectName", projname.Replace(" ", ""));
+            writer.WriteString("\n");
+
+            writer.WriteElementString("ProjectType", "ApplicationType");
+            writer.WriteString("\n");
+
+            writer.WriteElementString("Config", stringConfig);
+            writer.WriteString("\n");
+            // The second argument of WriteStartElement is a namespace URI, so the file name
+            // becomes the namespace of this "File" element. The "File" elements are left open and
+            // nest inside each other.
+            writer.WriteStartElement("File", flashFileName);
+            writer.WriteString("\n");
+            writer.WriteElementString("Flash", stringFlash);
+            writer.WriteString("\n");
+            writer.WriteStartElement("File", eepromFileName);
+            writer.WriteString("\n");
+            writer.WriteElementString("EEPROM", stringEeprom);
+            writer.WriteString("\n");
+            writer.WriteStartElement("File", "Option Byte");
+            writer.WriteString("\n");
+
+            writer.WriteElementString("Opt", stringOption);
+            writer.WriteString("\n");
+
+            writer.WriteStartElement("File", "Checksum");
+            writer.WriteString("\n");
+            // The checksum covers the four hex strings joined in exactly this order. A reader must
+            // join them in the same order for the MD5 to match.
+            writer.WriteElementString("checksum", clsSecurity.CalculateMD5_create(stringConfig + stringFlash + stringEeprom + stringOption));
+            writer.WriteString("\n");
+
+            // This closes only the innermost "File" element. WriteEndDocument then closes the
+            // remaining open elements.
+            writer.WriteEndElement();
+            writer.WriteEndDocument();
+            writer.Close();
         }
 
         /// <summary>
