@@ -175,11 +175,13 @@ namespace IOFlasher
 
         /// <summary>
         /// The STM8 configuration frame. Proj_Create_Date is set to now: the date the
-        /// configuration was last built, shown in the list of stored blocks.
+        /// configuration was last built, shown in the list of stored blocks. PRSAP_state takes
+        /// PRSAP, so a programming run's option byte step sends the read protection record once.
         /// </summary>
         public static byte[] config_Buffer()
         {
             Config_Model.Proj_Create_Date = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+            Config_Model.PRSAP_state = Config_Model.PRSAP;
             byte[] frame = new byte[STM8_Frame_Length];
             Put_Fields(frame, Common_Layout);
             return Close_Frame(frame);

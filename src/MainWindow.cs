@@ -151,6 +151,9 @@ namespace IOFlasher
                 {
                     db9.Counter = 0;
                     IOFlasher_Timer.Prog_Btn_Pressed = true;
+                    Config_Model.flash_tab = false;
+                    Config_Model.EEPROM_tab = false;
+                    Config_Model.OptionByte_tab = false;
                     db9.pgbvalue = 0;
                     db9.Special_cmd = false;
                     FlashBuffer.Data_Byte_cntr = 0;
@@ -268,7 +271,8 @@ namespace IOFlasher
                 ((MainWindow)System.Windows.Application.Current.MainWindow).tbitmFlash.IsSelected = false;
                 ((MainWindow)System.Windows.Application.Current.MainWindow).tbitmOByte.IsSelected = false;
             }
-            else if (((MainWindow)Application.Current.MainWindow).tbitmOByte.IsSelected == true)
+            else if (((MainWindow)Application.Current.MainWindow).tbitmOByte.IsSelected == true || tbitmOByteStm8l.IsSelected || tbitmOByte_STM8AF.IsSelected
+                || tbitmOByte_STM32F1.IsSelected || tbitmOByte_STM32F4.IsSelected || tbitmOByte_STM32G0.IsSelected || tbitmOByte_STM32L4.IsSelected)
             {
                 // For the option byte tab the bar length is half of OPTIONSIZE, read as hex. For
                 // example, "80" gives 64.

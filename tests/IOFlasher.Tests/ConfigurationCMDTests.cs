@@ -174,6 +174,19 @@ namespace IOFlasher.Tests
         }
 
         [Fact]
+        public void Stm8RunSendsReadProtectionOnlyWhenSet()
+        {
+            // DB9's STM8 option byte step sends the protection record while PRSAP_state is "255".
+            SetDevice("STM8S", "STM8S103F3");
+            Config_Model.PRSAP = "255";
+            ConfigurationCMD.config_Buffer();
+            Assert.Equal("255", Config_Model.PRSAP_state);
+            Config_Model.PRSAP = "0";
+            ConfigurationCMD.config_Buffer();
+            Assert.Equal("0", Config_Model.PRSAP_state);
+        }
+
+        [Fact]
         public void BadHexTextIsRefused()
         {
             Assert.Throws<FormatException>(() => ConfigurationCMD.StringToByteArray("4G"));
