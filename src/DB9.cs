@@ -624,14 +624,18 @@ namespace IOFlasher
                                 Special_cmd = false;
                                 // Erasing a slot swaps its grid entry for a 4731-byte placeholder
                                 // filled with spaces (0x20), with the slot index at byte 500. This
-                                // keeps the list the same length and the positions stable.
-                                byte[] Dummy_Buf = new byte[4731];
-                                for (int i1 = 0; i1 < 4731; i1++)
-                                    Dummy_Buf[i1] = 0x20;
-                                Dummy_Buf[500] = Convert.ToByte(FlashBuffer.Selected_Index);
-                                Config_Model.Read_Config_Buff.RemoveAt(FlashBuffer.Selected_Index);
-                                Config_Model.Read_Config_Buff.Insert(FlashBuffer.Selected_Index, Dummy_Buf);
-                                DB9.GlobleClass.readStm32.DataGrid_Update();
+                                // keeps the list the same length and the positions stable. An
+                                // erase from the Erase window has no list of blocks open.
+                                if (FlashBuffer.Selected_Index < Config_Model.Read_Config_Buff.Count)
+                                {
+                                    byte[] Dummy_Buf = new byte[4731];
+                                    for (int i1 = 0; i1 < 4731; i1++)
+                                        Dummy_Buf[i1] = 0x20;
+                                    Dummy_Buf[500] = Convert.ToByte(FlashBuffer.Selected_Index);
+                                    Config_Model.Read_Config_Buff.RemoveAt(FlashBuffer.Selected_Index);
+                                    Config_Model.Read_Config_Buff.Insert(FlashBuffer.Selected_Index, Dummy_Buf);
+                                    DB9.GlobleClass.readStm32.DataGrid_Update();
+                                }
                                 #endregion
                             }
                             else if (State.Special_prev_State == (int)Special_CMD_Type.ReadConfigCmd)

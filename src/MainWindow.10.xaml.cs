@@ -525,7 +525,8 @@ namespace IOFlasher
         }
 
         /// <summary>
-        /// Same dispatch as the menu item, but the STM32 path opens no progress dialog.
+        /// Same dispatch as the menu item: the STM32 path also resets the progress flag and opens
+        /// the progress dialog, which DB9's read replies update and close.
         /// </summary>
         private void btnRead_Config_mnu_Click(object sender, RoutedEventArgs e)
         {
@@ -537,8 +538,11 @@ namespace IOFlasher
                 }
                 else if (Config_Model.Real_Device_Type.Contains("STM32"))
                 {
+                        Config_Model.Show_Pprgress_bar = false;
                         FlashBuffer.Block_No_Counter = 0;
                         Read_Configuration_STM32((byte)FlashBuffer.Block_No_Counter, (byte)1);
+                        progressbar _progressbar = new progressbar();
+                        _progressbar.ShowDialog();
                 }
             }
             catch { }
