@@ -233,10 +233,14 @@ namespace IOFlasher
         /// <summary>
         /// An STM32 frame (a project's, or a block stored in the programmer) into Config_Model.
         /// The flash loader is not taken back: it is read from the STM32 folder before sending.
+        /// A shorter frame is an STM8 project's, opened while an STM32 part is set: only its
+        /// common part is read, and Openproject_func reads it again by its own family.
         /// </summary>
         public static void Data_Update_from_project_STM32_Byte(byte[] arr)
         {
             Get_Fields(arr, typeof(Config_Model), Common_Layout);
+            if (arr.Length < STM32_Frame_Length)
+                return;
             Get_Fields(arr, typeof(Config_Model), STM32_Layout);
             Config_Model.Snbase_Buff = clsCommon.fromLoc(arr, STM32_Snbase, 8);
             Config_Model.Mfg_Buff = clsCommon.fromLoc(arr, STM32_Mfg, 256);

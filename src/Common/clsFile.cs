@@ -39,7 +39,21 @@ namespace IOFlasher.Common
             string stringConfig = BitConverter.ToString(clsSecurity.Encrypt(config)).Replace("-", "");
             string stringFlash = BitConverter.ToString(clsSecurity.Encrypt(new byte[0])).Replace("-", "");
             string stringEeprom = stringFlash;
-            byte[] optDataByte = ConfigurationCMD.StringToByteArray((Config_Model.Option_byte_text_data ?? "").Replace(" ", ""));
+            // On a first start the STM8 option text is loaded only after this project is written,
+            // so it gets the zero text that Close Project sets for the part's OPTIONSIZE.
+            string optText = Config_Model.Option_byte_text_data;
+            if (string.IsNullOrEmpty(optText) && Config_Model.G_DEVICE_FAMILY_NAME.Contains("STM8"))
+            {
+                if (Config_Model.OPTIONSIZE == "11")
+                    optText = "000000000000000000";
+                else if (Config_Model.OPTIONSIZE == "8")
+                    optText = "0000000000000000";
+                else if (Config_Model.OPTIONSIZE == "4")
+                    optText = "0000000000";
+                else
+                    optText = "000000000000";
+            }
+            byte[] optDataByte = ConfigurationCMD.StringToByteArray((optText ?? "").Replace(" ", ""));
             string stringOption = BitConverter.ToString(clsSecurity.Encrypt(optDataByte)).Replace("-", "");
 
             Write_IOProject(Path.Combine(folder, "Default.ioproj"), "Default", stringConfig, stringFlash, stringEeprom, stringOption, "", "");

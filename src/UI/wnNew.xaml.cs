@@ -36,7 +36,7 @@ namespace IOFlasher.UI
 
 
         /// <summary>
-        /// This writes &lt;loc&gt;\&lt;name&gt;\&lt;name&gt;.ioproj. The config, flash, EEPROM and
+        /// This writes &lt;loc&gt;\&lt;name&gt;\&lt;name&gt;.ioproj, the name without spaces. The config, flash, EEPROM and
         /// option-byte buffers are each encrypted and stored as hex. Nothing is written if the
         /// folder &lt;loc&gt;\&lt;name&gt; already exists.
         /// </summary>
@@ -123,6 +123,8 @@ namespace IOFlasher.UI
 
                 if (projloc != "" && projectname != "")
                 {
+                    // The folder and file are named without spaces, as write_data saves them.
+                    projectname = projectname.Replace(" ", "");
                     string saveFileName = projectname + ".ioproj";
                     // If the target folder already exists, the method does nothing: no file is
                     // written, no log entry is made and the window stays open.
@@ -176,6 +178,8 @@ namespace IOFlasher.UI
                         }
                         projectfilename = projloc + "\\" + projectname + "\\" + saveFileName;
                         projAdd = projloc + "\\" + projectname;
+                        // A typed location is kept as well as a browsed one, so Save finds the project.
+                        Config_Model._project_loc = projloc;
 
                         // This is set only after a successful write.
                         createdFlag = 1;

@@ -300,23 +300,23 @@ namespace IOFlasher.UI
             {
                 this.chkRSAP.IsChecked = new bool?(false);
             }
-            if (Config_Model.Mfg_Data_Enable == "FF")
+            if (Config_Model.Mfg_Data_Enable == "FF" || Config_Model.Mfg_Data_Enable == null)
             {
                 Config_Model.Mfg_Data_Enable = "0";
             }
-            if (Config_Model.Mfg_Data_Size == "FF")
+            if (Config_Model.Mfg_Data_Size == "FF" || Config_Model.Mfg_Data_Size == null)
             {
                 Config_Model.Mfg_Data_Size = "256";
             }
-            if (Config_Model.EncyptioKey_Enable == "FF")
+            if (Config_Model.EncyptioKey_Enable == "FF" || Config_Model.EncyptioKey_Enable == null)
             {
                 Config_Model.EncyptioKey_Enable = "0";
             }
-            if (Config_Model.EncyptioKey_Size == "FF")
+            if (Config_Model.EncyptioKey_Size == "FF" || Config_Model.EncyptioKey_Size == null)
             {
                 Config_Model.EncyptioKey_Size = "0";
             }
-            if (Config_Model.NoOf_EncyptioKey == "FF")
+            if (Config_Model.NoOf_EncyptioKey == "FF" || Config_Model.NoOf_EncyptioKey == null)
             {
                 Config_Model.NoOf_EncyptioKey = "1";
             }

@@ -112,6 +112,23 @@ namespace IOFlasher.Tests
         }
 
         [Fact]
+        public void Stm8ProjectOpensWhileStm32IsConfigured()
+        {
+            SetDevice("STM8S", "STM8S103F3");
+            string config = SaveAndOpen(ConfigurationCMD.config_Buffer());
+            string[] saved = Values();
+            Clear();
+            Config_Model.G_DEVICE_FAMILY_NAME = "STM32G0";
+
+            // Read_Config_func decodes by the family set now, Openproject_func by the project's.
+            ConfigurationCMD.Data_Update_from_project_STM32(config);
+            Assert.Equal("STM8S", Config_Model.G_DEVICE_FAMILY_NAME);
+            ConfigurationCMD.Data_Update_from_project(config);
+
+            Assert.Equal(saved, Values());
+        }
+
+        [Fact]
         public void FramesCarryTheirLengthChecksumAndEnd()
         {
             // A header-only command (RD_IO_FLASHER_TYPE): 49 + 4F + 01 + 40 = D9.
@@ -198,7 +215,8 @@ namespace IOFlasher.Tests
         {
             string app = Directory.CreateTempSubdirectory().FullName;
             SetDevice("STM8S", "STM8S103F3");
-            Config_Model.Option_byte_text_data = "00 00 00 00 00 00";
+            // On a first start the option text is not loaded yet.
+            Config_Model.Option_byte_text_data = null;
             IOFlasher.Common.clsFile.CreateIOProject(app);
             string file = Path.Combine(app, "Default", "Default.ioproj");
             Clear();
@@ -226,7 +244,8 @@ namespace IOFlasher.Tests
             Assert.Equal("0", Config_Model.Proj_PASSWORD_STATUS);
             Assert.Equal(new string(' ', 16), Config_Model.Proj_PASSWORD);
             Assert.Equal("", flash);
-            Assert.Equal("000000000000", opt);
+            // Close Project's zero text for OPTIONSIZE "11".
+            Assert.Equal("000000000000000000", opt);
 
             IOFlasher.Common.clsFile.IOProject_Del(app);
             Assert.False(File.Exists(file));
