@@ -36,9 +36,9 @@ namespace IOFlasher.UI
 
 
         /// <summary>
-        /// This writes &lt;loc&gt;\&lt;name&gt;\&lt;name&gt;.ioproj, the name without spaces. The config, flash, EEPROM and
-        /// option-byte buffers are each encrypted and stored as hex. Nothing is written if the
-        /// folder &lt;loc&gt;\&lt;name&gt; already exists.
+        /// This writes &lt;loc&gt;\&lt;name&gt;\&lt;name&gt;.ioproj, the name without spaces. The
+        /// config, flash, EEPROM and option-byte buffers are each encrypted and stored as hex.
+        /// Nothing is written if the folder &lt;loc&gt;\&lt;name&gt; already exists.
         /// </summary>
         public void CreateIOProject(string projloc, string projectname, string version,string Pswd)//创建新工程
         {
