@@ -78,6 +78,23 @@ namespace IOFlasher
             }
             catch { }
 
+            // STM32: the flash start address, then the size, as the user sets them: their handlers
+            // check the size against the room left from that address. They reload the flash view,
+            // so the configured size and image are put back before it is shown below.
+            if (stm32)
+            {
+                string size = Config_Model.FLASHSIZE;
+                byte[] image = Config_Model.Flash_Buffer;
+                try
+                {
+                    win.txtFlashAdrs.Text = Config_Model.FLASHADDRESS;
+                    win.txtflssize.Text = size;
+                }
+                catch { }
+                Config_Model.FLASHSIZE = size;
+                Config_Model.Flash_Buffer = image;
+            }
+
             // The images are shown as they are while the part stays the one they were made for
             // (flag "1"); otherwise LoadFileNm shows a blank image of the part's size.
             try

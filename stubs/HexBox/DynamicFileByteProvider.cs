@@ -11,7 +11,7 @@ namespace Be.Windows.Forms
     /// Holds the image of one address range of the target's memory. LoadFileNm first gives the range
     /// (start, end, group), then makes the provider it shows from a file or a buffer. Each provider
     /// leaves its image in _FileHexData and the bytes its file or buffer gave in _FileFiloeSize.
-    /// Edits stay pending until ApplyChanges writes them into the image.
+    /// Edits land in the image as they are typed; HasChanges reports them until ApplyChanges.
     /// </summary>
     public class DynamicFileByteProvider : IByteProvider, IDisposable
     {
@@ -32,7 +32,7 @@ namespace Be.Windows.Forms
         static byte _Blank;
 
         byte[] _data;
-        Dictionary<long, byte> _changes = new Dictionary<long, byte>();
+        bool _changed;
         int _snEnd = -1;
         int _mfgEnd = -1;
 
@@ -67,8 +67,8 @@ namespace Be.Windows.Forms
         }
 
         /// <summary>
-        /// A buffer of the program's (an image, the serial number, the manufacturing data):
-        /// ApplyChanges writes the edits into it.
+        /// A buffer of the program's (an image, the serial number, the manufacturing data): the
+        /// edits are written into it.
         /// </summary>
         public DynamicFileByteProvider(byte[] data)
         {
@@ -168,8 +168,7 @@ namespace Be.Windows.Forms
 
         public byte ReadByte(long index)
         {
-            byte value;
-            return _changes.TryGetValue(index, out value) ? value : _data[index];
+            return _data[index];
         }
 
         public void WriteByte(long index, byte value)
@@ -177,22 +176,22 @@ namespace Be.Windows.Forms
             if (ReadOnly) return;
             if (IsSerialno_End_Adr && _snEnd >= 0 && index >= _snEnd) return;
             if (IsMgfno_End_Adr && _mfgEnd >= 0 && index >= _mfgEnd) return;
-            _changes[index] = value;
+            _data[index] = value;
+            _changed = true;
         }
 
         public bool HasChanges()
         {
-            return _changes.Count > 0;
+            return _changed;
         }
 
         public void ApplyChanges()
         {
-            foreach (KeyValuePair<long, byte> change in _changes) _data[change.Key] = change.Value;
-            _changes.Clear();
+            _changed = false;
         }
 
         /// <summary>
-        /// The image with the changes applied so far.
+        /// The image with the edits.
         /// </summary>
         public byte[] Get_Buffer_From_HexBox()
         {
