@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Linq;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using IOFlasher.UI;
 
 namespace IOFlasher

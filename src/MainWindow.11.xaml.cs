@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using IOFlasher.BAL;
 using System.Data.SQLite;
 using System.Windows.Threading;

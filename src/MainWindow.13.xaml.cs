@@ -1,3 +1,4 @@
+using Be.Windows.Forms;
 using SOLVONOR;
 using Newtonsoft.Json;
 using System;

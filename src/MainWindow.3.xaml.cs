@@ -1,3 +1,5 @@
+using Be.Windows.Forms;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Data;
 using System.Data.Common;

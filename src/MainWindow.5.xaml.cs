@@ -12,6 +12,7 @@ using System.Windows.Threading;
 using IOFlasher.Common;
 using WinForms = System.Windows.Forms;
 using System.Linq;
+using Be.Windows.Forms;
 using System.Data.SQLite;
 
 namespace IOFlasher

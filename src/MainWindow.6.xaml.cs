@@ -2,6 +2,7 @@ using IOFlasher.UI;
 using System;
 using System.Windows;
 using System.Windows.Documents;
+using IOFlasher.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
@@ -9,6 +10,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Newtonsoft.Json;
 using IOFlasher.Form;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Net.NetworkInformation;
 
 namespace IOFlasher

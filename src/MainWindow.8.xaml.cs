@@ -1,3 +1,4 @@
+using Be.Windows.Forms;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

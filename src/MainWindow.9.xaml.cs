@@ -14,7 +14,9 @@ using System.Threading;
 using IOFlasher.UI;
 using System.Windows.Forms;
 using System.Xml;
+using IOFlasher.Common;
 using Newtonsoft.Json;
+using Be.Windows.Forms;
 
 
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Windows;
+using Be.Windows.Forms;
 
 namespace IOFlasher
 {

@@ -4,11 +4,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Data.SQLite;
 using System.IO;
 using Newtonsoft.Json;
 
 using IOFlasher.Common;
+using Be.Windows.Forms;
 using System.Xml;
 
 namespace IOFlasher

@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
+using IOFlasher.Common;
 using IOFlasher.UI;
 using IOFlasher.Form;
 using System.Security;
