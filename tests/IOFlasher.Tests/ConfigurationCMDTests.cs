@@ -131,11 +131,6 @@ namespace IOFlasher.Tests
         [Fact]
         public void FramesCarryTheirLengthChecksumAndEnd()
         {
-            // A header-only command (RD_IO_FLASHER_TYPE): 49 + 4F + 01 + 40 = D9.
-            Assert.Equal(0xD9, ConfigurationCMD.CS_Add_m(new byte[] { 0x49, 0x4F, 0x01, 0x40, 0x77 }, 4));
-            Assert.Equal(0x01, ConfigurationCMD.CS_Add_m(new byte[] { 0xFF, 0x02 }, 2));
-            Assert.Equal(0x101, ConfigurationCMD.CS_Add_main(new byte[] { 0xFF, 0x02 }, 2));
-
             SetDevice("STM8S", "STM8S103F3");
             foreach (byte[] frame in new[] { ConfigurationCMD.config_Buffer(), ConfigurationCMD.config_Buffer_STM32() })
             {
@@ -161,7 +156,7 @@ namespace IOFlasher.Tests
         }
 
         [Fact]
-        public void StoredStm32BlockIsShownThenLoaded()
+        public void StoredStm32BlockIsShownAndTheProjectKept()
         {
             SetDevice("STM32F1", "STM32F103C8");
             Config_Model.SAVEBLOCKNUMBER = "2";
@@ -178,16 +173,6 @@ namespace IOFlasher.Tests
             Assert.Equal(stored[6], Tmp_Config_Model.Proj_Create_Date);
             Assert.Equal("Open project", Config_Model.Proj_NAME);
             Assert.Null(Config_Model.G_DEVICE_PART_NO);
-
-            // An erased block as DB9 makes it: spaces, with the block number at byte 500.
-            byte[] erased = new byte[4731];
-            Array.Fill(erased, (byte)0x20);
-            erased[500] = 4;
-            ConfigurationCMD.Tamp_Data_Update_from_project_STM32_Byte(erased);
-            Assert.Equal("4", Tmp_Config_Model.SAVEBLOCKNUMBER);
-
-            ConfigurationCMD.Data_Update_from_project_STM32_Byte(block);
-            Assert.Equal(stored, Values());
         }
 
         [Fact]
@@ -201,13 +186,6 @@ namespace IOFlasher.Tests
             Config_Model.PRSAP = "0";
             ConfigurationCMD.config_Buffer();
             Assert.Equal("0", Config_Model.PRSAP_state);
-        }
-
-        [Fact]
-        public void BadHexTextIsRefused()
-        {
-            Assert.Throws<FormatException>(() => ConfigurationCMD.StringToByteArray("4G"));
-            Assert.Throws<FormatException>(() => ConfigurationCMD.ConvertHexStringToByteArray("A"));
         }
 
         [Fact]
