@@ -10,6 +10,7 @@ namespace IOFlasher.DAL
     {
         private string defaultConnectionName ="localConnecion";
         private string fileName = "";
+        private string connectionString = "";
 		private SQLiteTransaction transaction = null;
 		#region Constructors
 
@@ -32,7 +33,10 @@ namespace IOFlasher.DAL
 			if(dataSource == DataSource.FileName)
 				this.fileName = source;
 			else if(dataSource == DataSource.ConnectionString)
+			{
 				this.defaultConnectionName = source;
+				this.connectionString = source;
+			}
 		}
 
 		#endregion
@@ -153,8 +157,7 @@ namespace IOFlasher.DAL
 		{
             SQLiteConnection sqlConnection = GetConnection(ConnectionName);
             SQLiteCommand cmd = new SQLiteCommand(storedProcedure, sqlConnection);
-			// Unlike the overloads without parameters, CommandType is left at its default, so the
-			// string is run as SQL text.
+			// CommandType is left at its default, Text, so the string is run as SQL text.
 			foreach(DbParameter parameter in parameters)
 				cmd.Parameters.Add( parameter );
 
@@ -190,9 +193,9 @@ namespace IOFlasher.DAL
 		{
             SQLiteConnection sqlConnection = GetConnection(ConnectionName);
             SQLiteCommand cmd = new SQLiteCommand(storedProcedure, sqlConnection);
-			// Marked as a stored procedure although SQLite has none; the text is still what gets
+			// SQLite has no stored procedures; the text is what gets
 			// executed.
-			cmd.CommandType = CommandType.StoredProcedure;
+			cmd.CommandType = CommandType.Text;
 			sqlConnection.Open();
 			object obj = cmd.ExecuteScalar();
 			sqlConnection.Close();
@@ -200,19 +203,19 @@ namespace IOFlasher.DAL
 		}
 
 		/// <summary>
-		/// The returned reader keeps its connection open, and nothing here closes it, so the caller
-		/// must dispose the reader.
+		/// The reader is opened with CommandBehavior.CloseConnection, so disposing it also closes its
+		/// connection; the caller must dispose the reader.
 		/// </summary>
 		public DbDataReader ExecuteDatareaderBySp(string storedProcedure, params DbParameter[] parameters)
 		{
             SQLiteConnection sqlconnection = GetConnection(ConnectionName);
             SQLiteCommand cmd = new SQLiteCommand(storedProcedure, sqlconnection);
-			cmd.CommandType = CommandType.StoredProcedure;
+			cmd.CommandType = CommandType.Text;
 			foreach(DbParameter parameter in parameters)
 				cmd.Parameters.Add( parameter );
 
             sqlconnection.Open();
-            SQLiteDataReader reader = cmd.ExecuteReader();
+            SQLiteDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
 			return reader;
 		}
 		#endregion
@@ -225,8 +228,8 @@ namespace IOFlasher.DAL
         {
             String connectionStr = null;
             // A non-empty FileName takes precedence and builds a connection string for that file;
-            // otherwise the shared connection string from clsDataConnection is used. The
-            // connectionName argument plays no part in either branch.
+            // otherwise a connection string given to the constructor, or else the shared one from
+            // clsDataConnection, is used. The connectionName argument plays no part in any branch.
             if (!String.IsNullOrEmpty(fileName))
             {
                 // Journal Mode Off means SQLite keeps no rollback journal, so a crash mid-write
@@ -234,6 +237,8 @@ namespace IOFlasher.DAL
                 connectionStr = "Data Source = " + fileName + "; Version = 3; Journal Mode = Off";
                 return new SQLiteConnection(connectionStr, true);
             }
+            else if (!String.IsNullOrEmpty(connectionString))
+                return new SQLiteConnection(connectionString, true);
             else
                 return new SQLiteConnection(clsDataConnection.connectionstring, true);
 
@@ -252,7 +257,7 @@ namespace IOFlasher.DAL
         {
             SQLiteConnection sqlConnection = GetConnection(ConnectionName);
             SQLiteCommand cmd = new SQLiteCommand(storedProcedure, sqlConnection);
-            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.CommandType = CommandType.Text;
             sqlConnection.Open();
             int effectedrow = cmd.ExecuteNonQuery();
             sqlConnection.Close();
@@ -289,10 +294,10 @@ namespace IOFlasher.DAL
 		{
 			SQLiteConnection sqlconnection = GetConnection(ConnectionName);
             SQLiteCommand cmd = new SQLiteCommand(storedProcedure, sqlconnection);
-			cmd.CommandType = CommandType.StoredProcedure;
+			cmd.CommandType = CommandType.Text;
 
             sqlconnection.Open();
-            SQLiteDataReader reader = cmd.ExecuteReader();
+            SQLiteDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
 			return reader;
 		}
 
