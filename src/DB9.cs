@@ -207,7 +207,7 @@ namespace IOFlasher
         public int csAdd;
         /// <summary>
         /// A trace of traffic: the next slot gets 1 for each ACK handled by the STM32 handler and 0
-        /// for each frame sent. The index only ever increases and goes up by one per event.
+        /// for each frame sent. The index goes up by one per event and wraps to 0 at the end of the array.
         /// </summary>
         public int rxtx_Check_count = 0;
         public byte[] rxtx_Check_byte = new byte[65536];
@@ -285,7 +285,7 @@ namespace IOFlasher
             {
                 rxtx_Check = 1;
                 rxtx_Check_byte[rxtx_Check_count] = rxtx_Check;
-                rxtx_Check_count = rxtx_Check_count + 1;
+                rxtx_Check_count = (rxtx_Check_count + 1) % rxtx_Check_byte.Length;
                 switch (State.Current_State)
                 {
                     // The flash image goes out in chunks. Counter and Data_Byte_cntr count the
@@ -739,8 +739,8 @@ namespace IOFlasher
                                {
                                     Special_cmd = false;
                                     byte[] tempBufRX = clsCommon.fromLoc(BufferRX, 0, Convert.ToInt16(lenbyte) + 8);
-                                    Config_Model.Read_Config_Buff.AddRange(tempBufRX);
-                                    Config_Model.Read_Config_Buff.SetRange(FlashBuffer.Selected_Index,Config_Model.Read_Config_Buff);
+                                    Config_Model.Read_Config_Buff.RemoveAt(FlashBuffer.Selected_Index);
+                                    Config_Model.Read_Config_Buff.Insert(FlashBuffer.Selected_Index, tempBufRX);
                                     DB9.GlobleClass.uc_MainWindow.Update_Config_data_Grid();
                                 }
                                 else
@@ -932,13 +932,22 @@ namespace IOFlasher
             #region for variable in serial data receiced 
             System.Windows.Forms.Application.DoEvents();  
                  
-            byte RxBytes = 0;
+            int RxBytes = 0;
             IOFlasher_Timer tmr = new IOFlasher_Timer(this);
 
-            // The available byte count is taken as a byte before reading. Reads go into BufferRX
-            // at RxCount, but RxCount is not advanced here.
-            RxBytes = (byte)this.BytesToRead;
-            this.Read(this.BufferRX, (int)RxCount, (int)RxBytes);
+            // The read is limited to the free space left in BufferRX. Reads go into BufferRX
+            // at RxCount, and RxCount is advanced by the count actually read.
+            RxBytes = this.BytesToRead;
+            int rxSpace = this.BufferRX.Length - (int)RxCount;
+            if (RxBytes > rxSpace)
+            {
+                RxBytes = rxSpace;
+            }
+            if (RxBytes > 0)
+            {
+                RxBytes = this.Read(this.BufferRX, (int)RxCount, RxBytes);
+            }
+            RxCount += (uint)RxBytes;
             IOFlasher_Timer.commandRetry_Counter = 5;
             byte[] dump_rx_d = BufferRX;//check the byte to contain ul data for dumping byte to be printed
 #endregion
@@ -1383,6 +1392,10 @@ namespace IOFlasher
 
                         if (Read_cmd8.Contains("49"))
                         {
+                            // The block is taken only once all of it has arrived, as the STM32
+                            // read waits on RxCount.
+                            if (RxCount < Convert.ToInt16(lenbyte8) + 8)
+                                break;
                             Special_cmd = false;
                             byte[] tempBufRX = clsCommon.fromLoc(BufferRX, 0, Convert.ToInt16(lenbyte8) + 8);
                             DB9.GlobleClass.uc_MainWindow.Update_Configdata(tempBufRX);
@@ -1476,7 +1489,7 @@ namespace IOFlasher
                     this.Write(txByte, offset, totaltxbyte);
                     rxtx_Check = 0;
                     rxtx_Check_byte[rxtx_Check_count] = rxtx_Check;
-                    rxtx_Check_count = rxtx_Check_count + 1;
+                    rxtx_Check_count = (rxtx_Check_count + 1) % rxtx_Check_byte.Length;
                 }
                 catch (Exception)
                 {
