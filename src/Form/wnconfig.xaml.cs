@@ -225,6 +225,7 @@ namespace IOFlasher.Form
             {
                 if (dsLoad != null)
                 {
+                    cbDevFemly.Items.Clear();
                     foreach (DataRow row in dsLoad.Tables[0].Rows)
                     {
                         // Family names are read from the column whose name equals the selected
@@ -244,7 +245,7 @@ namespace IOFlasher.Form
         private bool load_Controller()
         {
             bool a = true;
-            if (identer != 1)
+            if (identer != 1 && cbDevFemly.SelectedItem != null)
             {
                 string SelDevFam = cbDevFemly.SelectedItem.ToString();
 
@@ -274,8 +275,8 @@ namespace IOFlasher.Form
 
         private void SaveConfigSettings()
         {
-            // Set before anything is saved so a later out-of-range address check is the only thing
-            // that can leave it false.
+            // Set before anything is saved so a later out-of-range address check, or an exception
+            // that Apply_setting catches, is all that can leave it false.
             Config_Model.serialmem_valid = true;
             object[] values = new object[64];
             values[0] = Config_Model.G_MCU_NAME;
@@ -502,7 +503,7 @@ namespace IOFlasher.Form
                     // The counter must stay below 4294967295, the largest 32-bit unsigned value.
                     // Larger input returns early without saving and without clearing
                     // serialmem_valid. An empty box makes Convert.ToInt64 throw, and the outer
-                    // catch swallows it.
+                    // catch clears serialmem_valid.
                     if (Convert.ToInt64(txtCounterLimit.Text) < 4294967295)
                         Config_Model.Loctxt = txtCounterLimit.Text;
                     else
@@ -598,7 +599,7 @@ namespace IOFlasher.Form
                     Config_Model.conwin = true;
                 }
             }
-            catch { }
+            catch { Config_Model.serialmem_valid = false; }
         }
 
         #endregion
