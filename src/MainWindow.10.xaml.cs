@@ -41,8 +41,12 @@ namespace IOFlasher
                 {
                     if (Config_Model.Check_Save)
                     {
-                        write_data(Config_Model._project_loc,
-                            Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD);
+                        if (!write_data(Config_Model._project_loc,
+                            Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
+                        {
+                            txbSavemessage.Text = "Save failed";
+                            return;
+                        }
 
                         txbSavemessage.Text = "Item's Saved";
                         Config_Model.Check_Save = false;
@@ -235,8 +239,13 @@ namespace IOFlasher
 
                             if (chkitem == MessageBoxResult.Yes)
                             {
-                                write_data(Config_Model._project_loc,
-                                    Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD);
+                                if (!write_data(Config_Model._project_loc,
+                                    Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
+                                {
+                                    txbSavemessage.Text = "Save failed";
+                                    e.Cancel = true;
+                                    return;
+                                }
 
                                 txbSavemessage.Text = "Item's Saved";
                                 Config_Model.Check_Save = false;
@@ -287,8 +296,12 @@ namespace IOFlasher
                     {
                         if (Config_Model.Check_Save)
                         {
-                            write_data(Config_Model._project_loc,
-                                Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD);
+                            if (!write_data(Config_Model._project_loc,
+                                Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
+                            {
+                                txbSavemessage.Text = "Save failed";
+                                return;
+                            }
 
                             txbSavemessage.Text = "Item's Saved";
                             Config_Model.Check_Save = false;
@@ -327,7 +340,11 @@ namespace IOFlasher
 
                     if (chkitem.Equals(MessageBoxResult.Yes))
                     {
-                        write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD);
+                        if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
+                        {
+                            txbSavemessage.Text = "Save failed";
+                            return;
+                        }
 
                         Config_Model.Check_Save = false;
                         Config_Model.IsProjectOpen = true;
@@ -552,12 +569,10 @@ namespace IOFlasher
         /// <summary>
         /// Builds and sends the STM8 read-configuration frame: 4-byte header, 2-byte length,
         /// password, zero terminator, checksum, 0xFF. Nothing is sent when no port name is entered
-        /// or the port fails to open. The window is disabled first in every case.
+        /// or the port fails to open. The window is disabled only once the port is open.
         /// </summary>
         public void Read_Configuration()
         {
-            main_win.IsEnabled = false;
-
             if (txbsnport.Text != "")
             {
 
@@ -566,6 +581,7 @@ namespace IOFlasher
 
                 if (db9.OpenPort())
                 {
+                    main_win.IsEnabled = false;
 
                     State.Special_cmd_State = 1;
 
@@ -624,8 +640,6 @@ namespace IOFlasher
         /// </summary>
         public void Read_Configuration_STM32(byte blockno,byte used_state)
         {
-            main_win.IsEnabled = false;
-
             if (txbsnport.Text != "")
             {
                 if (db9.PortName != txbsnport.Text)
@@ -633,6 +647,8 @@ namespace IOFlasher
 
                 if (db9.OpenPort())
                 {
+                    main_win.IsEnabled = false;
+
                     State.Special_cmd_State = 1;
 
                     FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;

@@ -912,7 +912,11 @@ namespace IOFlasher
                 if (result == MessageBoxResult.Yes)
                 {
                     //save method and call new project
-                    write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD);
+                    if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
+                    {
+                        txbSavemessage.Text = "Save failed";
+                        return;
+                    }
                     txbSavemessage.Text = "Item's Saved";
                     Config_Model.Check_Save = false;
                     Config_Model.IsProjectOpen = true;
@@ -964,7 +968,11 @@ namespace IOFlasher
                 if (result == MessageBoxResult.Yes)
                 {
                     //save method and call new project
-                    write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD);
+                    if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
+                    {
+                        txbSavemessage.Text = "Save failed";
+                        return;
+                    }
                     txbSavemessage.Text = "Item's Saved";
                     Config_Model.Check_Save = false;
                     if (Config_Model.newwin == true)

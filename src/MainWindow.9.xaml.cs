@@ -664,7 +664,10 @@ namespace IOFlasher
             }
         }
 
-        public void write_data(string fn, string projname,string projversion, string projpassword)
+        /// <summary>
+        /// Returns false when the project could not be written.
+        /// </summary>
+        public bool write_data(string fn, string projname,string projversion, string projpassword)
         {
             try
             {
@@ -783,7 +786,8 @@ namespace IOFlasher
 
                 }
             }
-            catch { }
+            catch { return false; }
+            return true;
         }
         
       
