@@ -384,9 +384,8 @@ namespace IOFlasher
                 cbWRP2A_STRT_STM32G0.Text = PCROP1_STRT.ToString("X");
                 WRP2A_STRT_msg.Text = "";
                 
-                // The end field is parsed directly with no empty fallback. An empty end box throws
-                // a FormatException here.
-                int End_WRP2A = int.Parse(cbWRP2A_END_STM32G0.Text, NumberStyles.HexNumber);
+                // An empty end field is compared as the stored end page.
+                int End_WRP2A = int.Parse(cbWRP2A_END_STM32G0.Text != "" ? cbWRP2A_END_STM32G0.Text : Config_Model.WRP2A_END_STM32G0, NumberStyles.HexNumber);
                 if (PCROP1_STRT > End_WRP2A)
                 {
                     cbWRP2A_STRT_STM32G0.Foreground = new SolidColorBrush(Colors.Blue);
@@ -501,8 +500,8 @@ namespace IOFlasher
                 cbWRP2B_STRT_STM32G0.Text = PCROP1_STRT.ToString("X");
              
                 WRP2B_STRT_msg.Text = "";
-                // The end box is parsed without a fallback. An empty end throws a FormatException.
-                int End_WRP2B = int.Parse(cbWRP2B_END_STM32G0.Text, NumberStyles.HexNumber);
+                // An empty end box is compared as the stored WRP2B end page.
+                int End_WRP2B = int.Parse(cbWRP2B_END_STM32G0.Text != "" ? cbWRP2B_END_STM32G0.Text : Config_Model.WRP2B_END_STM32G0, NumberStyles.HexNumber);
                 if (PCROP1_STRT > End_WRP2B)
                 {
                     cbWRP2B_STRT_STM32G0.Foreground = new SolidColorBrush(Colors.Blue);
