@@ -580,8 +580,8 @@ namespace IOFlasher
             SOLVONOR.STM32G0.optionByte_Update_STM32G0();
         }
         /// <summary>
-        /// Handles the PCROP1 start page on the STM32L4 tab. Values are shown padded to four hex
-        /// digits, and the STM32L4 option bytes are refreshed.
+        /// Handles the PCROP1 start page on the STM32L4 tab. Values are shown as plain hex, and
+        /// the STM32L4 option bytes are refreshed.
         /// </summary>
         private void cbPCROP1_STRT_STM32L4_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -610,11 +610,11 @@ namespace IOFlasher
                 {
                     PCROP1_STRT = HighNumber;
                 }
-                // Padding makes 0x3F show as "003F". Parsing ignores the leading zeros, so the
-                // stored value is unchanged.
-                cbPCROP1_STRT_STM32L4.Text = PCROP1_STRT.ToString("X").PadLeft(4, '0');
+                // The box shows plain "X", so this write-back re-raises the handler only when the
+                // text changes.
+                cbPCROP1_STRT_STM32L4.Text = PCROP1_STRT.ToString("X");
                 PCROP1_STRT_msgL4.Text = "";
-                // An empty end field is filled from the stored L4 end, padded the same way.
+                // An empty end field is filled from the stored L4 end, padded to four digits.
                 if (cbPCROP1_END_STM32L4.Text == "")
                     cbPCROP1_END_STM32L4.Text = Config_Model.PCROP1_END_STM32L4.PadLeft(4, '0');
                 int END_PCROP1 = int.Parse(cbPCROP1_END_STM32L4.Text, NumberStyles.HexNumber);
@@ -671,9 +671,9 @@ namespace IOFlasher
                 if (PCROP1_END > HighNumber)
                     PCROP1_END = HighNumber;
 
-                // Writing the padded text back re-raises this handler. The padded text parses to
-                // the same page, so it settles on the next pass.
-                cbPCROP1_END_STM32L4.Text = PCROP1_END.ToString("X").PadLeft(4, '0');
+                // Writing the clamped text back re-raises this handler only when the text
+                // changes; it parses to the same page, so it settles on the next pass.
+                cbPCROP1_END_STM32L4.Text = PCROP1_END.ToString("X");
                 PCROP1_END_msgL4.Text = "";
                 // An empty start field defaults to the last page, padded to four digits.
                 if (cbPCROP1_STRT_STM32L4.Text == "")
@@ -687,9 +687,9 @@ namespace IOFlasher
                 }
 
                 Config_Model.PCROP1_END_STM32L4_value = textBox.Text;
-                // This stores the padded end value that the PCROP1 start handler uses as its
+                // This stores the end value, padded, that the PCROP1 start handler uses as its
                 // fallback.
-                Config_Model.PCROP1_END_STM32L4 = cbPCROP1_END_STM32L4.Text;
+                Config_Model.PCROP1_END_STM32L4 = cbPCROP1_END_STM32L4.Text.PadLeft(4, '0');
                 PCROP1_END = int.Parse(cbPCROP1_END_STM32L4.Text, NumberStyles.HexNumber);
                 int End_Address_PCROP1_End = Flash_Size + PCROP1_END * Pag0Size * 1024;
                 txtPCROP1_END_STM32L4.Text = "0x" + End_Address_PCROP1_End.ToString("X");
@@ -736,7 +736,7 @@ namespace IOFlasher
                 {
                     PCROP1_STRT = HighNumber;
                 }
-                cbPCROP2_STRT_STM32L4.Text = PCROP1_STRT.ToString("X").PadLeft(4, '0');
+                cbPCROP2_STRT_STM32L4.Text = PCROP1_STRT.ToString("X");
                 PCROP2_STRT_msgL4.Text = "";
                 // Unlike PCROP1, the fallback end value is copied without padding.
                 if (cbPCROP2_END_STM32L4.Text == "")

@@ -56,10 +56,10 @@ namespace IOFlasher
                 // box fires this handler again with the new, in-range text.
                 if (value > Page_Max)
                     value = Page_Max;
-                // Only the PCROP2 end value is zero-padded to four digits; the WRP boxes use plain
-                // "X". Because the padded text can differ from the typed text even when no clamp
-                // happened, this write-back always re-raises the handler.
-                cbPCROP2_END_STM32L4.Text = value.ToString("X").PadLeft(4, '0');
+                // Only the stored PCROP2 end value is zero-padded to four digits; the box shows
+                // plain "X" like the WRP boxes. This write-back re-raises the handler only when the
+                // text changes.
+                cbPCROP2_END_STM32L4.Text = value.ToString("X");
 
                 PCROP2_END_msgL4.Text = "";
                 // An empty start box is filled with the last page. Then any end value except the
@@ -79,7 +79,7 @@ namespace IOFlasher
                 // and the other field holds the clamped text that is shown and used for the
                 // address.
                 Config_Model.PCROP2_END_STM32L4_value = filterTextBox.Text;
-                Config_Model.PCROP2_END_STM32L4 = cbPCROP2_END_STM32L4.Text;
+                Config_Model.PCROP2_END_STM32L4 = cbPCROP2_END_STM32L4.Text.PadLeft(4, '0');
 
                 int PCROP2_END = int.Parse(cbPCROP2_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
                 // Worked example: page 0x10 with 2 KB pages gives 0x8000000 + 0x10 * 2 * 1024 =
@@ -180,8 +180,8 @@ namespace IOFlasher
                 cbWRP1A_STRT_STM32L4.Text = value.ToString("X");
                 WRP1A_STRT_msgL4.Text = "";
                 // The end value is read from the end box, not from the model. An empty end box
-                // makes int.Parse throw here.
-                int _valueEnd = int.Parse(cbWRP1A_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
+                // is treated as equal to the start.
+                int _valueEnd = cbWRP1A_END_STM32L4.Text == "" ? value : int.Parse(cbWRP1A_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
                 // From the start side, a start above the end means the area is empty, so WRP1A is
                 // marked disabled. This is the mirror of the end-side test.
                 if (value > _valueEnd)
@@ -276,9 +276,9 @@ namespace IOFlasher
                     value = Page_Max;
                 cbWRP1B_STRT_STM32L4.Text = value.ToString("X");
                 WRP1B_STRT_msgL4.Text = "";
-                int _valueEnd = int.Parse(cbWRP1B_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
-                // A start above the end disables WRP1B. The end is read from the box, so that box
-                // must already hold hex text.
+                int _valueEnd = cbWRP1B_END_STM32L4.Text == "" ? value : int.Parse(cbWRP1B_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
+                // A start above the end disables WRP1B. The end is read from the box; an empty box
+                // is treated as equal to the start.
                 if (value > _valueEnd)
                 {
                     cbWRP1B_STRT_STM32L4.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Blue);
@@ -373,9 +373,9 @@ namespace IOFlasher
                     value = Page_Max;
                 cbWRP2A_STRT_STM32L4.Text = value.ToString("X");
                 WRP2A_STRT_msgL4.Text = "";
-                // A start above the end marks WRP2A as disabled. The end box text must be valid
-                // hex or the parse throws.
-                int _valueEnd = int.Parse(cbWRP2A_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
+                // A start above the end marks WRP2A as disabled. An empty end box is treated as
+                // equal to the start.
+                int _valueEnd = cbWRP2A_END_STM32L4.Text == "" ? value : int.Parse(cbWRP2A_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
                 if (value > _valueEnd)
                 {
                     cbWRP2A_STRT_STM32L4.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Blue);
@@ -466,8 +466,8 @@ namespace IOFlasher
                     value = Page_Max;
                 cbWRP2B_STRT_STM32L4.Text = value.ToString("X");
                 WRP2B_STRT_msgL4.Text = "";
-                int _valueEnd = int.Parse(cbWRP2B_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
-                // A start above the end marks WRP2B as disabled.
+                int _valueEnd = cbWRP2B_END_STM32L4.Text == "" ? value : int.Parse(cbWRP2B_END_STM32L4.Text, System.Globalization.NumberStyles.HexNumber);
+                // A start above the end marks WRP2B as disabled; an empty end box counts as equal.
                 if (value > _valueEnd)
                 {
                     cbWRP2B_STRT_STM32L4.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Blue);
