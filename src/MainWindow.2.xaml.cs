@@ -595,6 +595,10 @@ namespace IOFlasher
             }
             catch
             {
+                conn.Close();
+                // Without a family name nothing after this can run, so the error goes on to
+                // OnLoaded; a part whose loader file is missing still starts.
+                if (Config_Model.G_DEVICE_FAMILY_NAME == null) throw;
             }
 
         }
