@@ -478,10 +478,10 @@ namespace IOFlasher
             // selects index 0.
             if (option_byte_text.Length > 10)
             {
-                option_byte_text_6 = option_byte_text.Substring(10, 2);
+                option_byte_text_6 = clsCommon.HexToBinary(option_byte_text.Substring(10, 2));
             }
-            // The BOR byte is not converted to binary. After padding, indices 6 and 7 hold its two
-            // hex characters, and a box selects index 1 only when that character is exactly "1".
+            // The BOR byte is converted to binary. Padding on the left keeps bit 0 at index 7, so
+            // bit n is at index 7 - n.
             option_byte_text_6 = option_byte_text_6.PadLeft(8,'0');
             string option_byte_start = "";
             string option_byte_bootloarder = "";
@@ -525,9 +525,10 @@ namespace IOFlasher
                         if (Config_Model.Check_Rev_Zero)
                         {
                             option_byte_text_5 = clsCommon.HexToBinary(option_byte_text_5);
-                            // This only guarantees two digits, enough for the Substring(1,1) call
-                            // in pass 1.
-                            option_byte_text_5 = option_byte_text_5.PadRight(2, '0');
+                            // The byte holds a two-bit value, HALT then WWDG_HW as the encoder
+                            // writes it. Padding on the left to 2 digits keeps HALT (bit 1) at
+                            // index 0 and WWDG_HW (bit 0) at index 1, whatever the value's size.
+                            option_byte_text_5 = option_byte_text_5.PadLeft(2, '0');
                             if (option_byte_text_5.Substring(0,1) == "1")
                             {
                                 cbWDG_HALTSL.SelectedIndex = 1;
