@@ -33,7 +33,7 @@ namespace IOFlasher
             // Byte 2 (offset 4) holds the alternate-function bits. It is turned into an
             // 8-character bit string, and later code reads one character per bit position.
             string opt1 = clsCommon.HexToBinary(fResult1.Substring(4, 2));
-            opt1 = opt1.PadRight(8, '0');
+            opt1 = opt1.PadLeft(8, '0');
             // Byte 3 (offset 6) is padded on the left, so a short binary string keeps its low bits
             // at the right end. For example, "05" gives "00000101", and character 7 is bit 0 =
             // "1".
