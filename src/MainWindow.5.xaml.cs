@@ -88,12 +88,12 @@ namespace IOFlasher
                     }
                     // Only a lowercase "0x" prefix is stripped.
                     ubc = txtUbc.Text.Replace("0x", "");
-                    // This check parses the text as decimal, but the next line parses the same
-                    // text as hex. Text with hex letters makes the decimal parse throw, and the
-                    // catch skips UBC. A decimal value of 255 or more leaves the whole method at
-                    // this point, with no further records, text or log.
-                    if (!(Convert.ToInt32(ubc) < 255)) return;
+                    // The text is parsed as hex and then checked. Text that is not hex makes the
+                    // parse throw, and the catch skips UBC. A value of 0xFF or more, or eight
+                    // digits that read as negative, leaves the whole method at this point, with
+                    // no further records, text or log.
                     int ubc1 = int.Parse(ubc, System.Globalization.NumberStyles.HexNumber);
+                    if (ubc1 < 0 || !(ubc1 < 255)) return;
                     ubc = ubc1.ToString("X2");
                     byte[] ubcBy = ConfigurationCMD.ConvertHexStringToByteArray(ubc1.ToString("X2"));
                     temData.AddRange(ubcBy);
@@ -151,10 +151,9 @@ namespace IOFlasher
                     else
                     {
                         // For part IDs 21, 30 and 31, AFR1 is read as hex and converted to binary,
-                        // so "3" becomes "11" and fills two bit positions. Convert.ToString does
-                        // not pad, so "1" gives a single digit and the byte then has only seven
-                        // bits.
-                        string seconfBit = System.Convert.ToString(System.Convert.ToInt32(cbAFR1.SelectedValue.ToString(), 16), 2);
+                        // so "3" becomes "11" and fills two bit positions. The result is padded to
+                        // two digits, so "1" gives "01".
+                        string seconfBit = System.Convert.ToString(System.Convert.ToInt32(cbAFR1.SelectedValue.ToString(), 16), 2).PadLeft(2, '0');
                         afrlastBitsValues = cbAFR3.SelectedValue.ToString() + cbAFR2.SelectedValue.ToString() + seconfBit;
                     }
                     afrBinValue = afrBinValue + afrlastBitsValues;
@@ -469,11 +468,11 @@ namespace IOFlasher
                         txtUbc8l.Text = "00";
                     }
                     ubc_l = txtUbc8l.Text.Replace("0x", "");
-                    // This check is on the decimal reading of the text, and the value is then
-                    // parsed again as hex. A decimal value above 255 exits the whole method before
-                    // the buffer and text are updated.
-                    if (Convert.ToInt32(ubc_l) > 255) return;
+                    // The text is parsed as hex and then checked. A value above 0xFF, or one that
+                    // reads as negative, exits the whole method before the buffer and text are
+                    // updated.
                     int ubc1_l = int.Parse(ubc_l, System.Globalization.NumberStyles.HexNumber);
+                    if (ubc1_l < 0 || ubc1_l > 255) return;
                     ubc_l = ubc1_l.ToString("X2");
                     byte[] ubcBy_l = ConfigurationCMD.ConvertHexStringToByteArray(ubc1_l.ToString("X2"));
                     temData.AddRange(ubcBy_l);
@@ -498,10 +497,10 @@ namespace IOFlasher
                         txtPCODE8l.Text = "00";
                     }
                     pcode_l = txtPCODE8l.Text.Replace("0x", "");
-                    // This uses a strict < 255, unlike the UBC check above. A decimal value of 255
+                    // This uses a strict < 255, unlike the UBC check above. A value of 0xFF
                     // therefore also exits the method.
-                    if (!(Convert.ToInt32(pcode_l) < 255)) return;
                     int ubc1_l = int.Parse(pcode_l, System.Globalization.NumberStyles.HexNumber);
+                    if (ubc1_l < 0 || !(ubc1_l < 255)) return;
                     pcode_l = ubc1_l.ToString("X2");
                     byte[] ubcBy_l = ConfigurationCMD.ConvertHexStringToByteArray(ubc1_l.ToString("X2"));
                     temData.AddRange(ubcBy_l);
