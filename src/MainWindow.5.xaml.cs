@@ -49,8 +49,9 @@ namespace IOFlasher
             List<byte> temData = new List<byte>();
             List<byte> stm8OpData = new List<byte>();
 
-            // Every option block catches and discards its own exceptions. An option that fails to
-            // parse adds no record, leaves its text slot null and does not stop later options.
+            // Every option block catches and discards its own exceptions, and drops the header it
+            // had begun. An option that fails to parse adds no record, leaves its text slot null
+            // and does not stop later options.
             if (Config_Model.Check_ROP)
             {
                 try
@@ -69,7 +70,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_UBC)
@@ -119,7 +120,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_AFR)
@@ -181,7 +182,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Mis_Opt)
@@ -218,7 +219,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
 
@@ -260,7 +261,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
 
@@ -296,7 +297,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Fls_wait_Opt)
@@ -330,7 +331,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Reserv_Opt)
@@ -366,7 +367,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Boot_Loader_Opt)
@@ -400,7 +401,7 @@ namespace IOFlasher
                         optionBcount++;
                     }
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             // Skipped options contribute null, which concatenates as empty. The spaces keep each
@@ -452,7 +453,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_UBC)
@@ -480,7 +481,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             // The AFR flag controls the PCODE record for this family.
@@ -508,7 +509,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             // When enabled, this record always carries the fixed value 00.
@@ -531,7 +532,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Mis_Opt)
@@ -561,7 +562,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Clock_Opt)
@@ -591,7 +592,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
 
@@ -615,7 +616,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Fls_wait_Opt)
@@ -637,7 +638,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             if (Config_Model.Check_Reserv_Opt)
@@ -657,7 +658,7 @@ namespace IOFlasher
                     temData.Clear();
                     optionBcount++;
                 }
-                catch { }
+                catch { temData.Clear(); }
             }
 
             // The nine slots follow the fixed order of this family, and skipped options leave

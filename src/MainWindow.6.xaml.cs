@@ -93,6 +93,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(1);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -109,12 +110,12 @@ namespace IOFlasher
                     // below throw, and UBC is then skipped.
                     Ubcs = txtUbc_STM8AF.Text.Replace("0x", "");
 
-                    // The text must parse as a decimal number below 255, and it is then read again
-                    // as hex. "25" passes the check and becomes 0x25. Text such as "1A" fails the
-                    // decimal parse, is caught, and UBC is skipped. A decimal value of 255 or more
-                    // returns from the whole method: no later option is built, and neither the
-                    // buffer, the display nor the log is updated.
-                    if (Convert.ToInt32(Ubcs) < 255)
+                    // The text is read as hex and must be below 255. "25" becomes 0x25. Text
+                    // that is not hex fails the parse, is caught, and UBC is skipped. A value of
+                    // 255 or more, or one that reads as negative, returns from the whole method:
+                    // no later option is built, and neither the buffer, the display nor the log is
+                    // updated.
+                    if (int.Parse(Ubcs, System.Globalization.NumberStyles.HexNumber) is >= 0 and < 255)
                     {
                         int writeubckey1int = int.Parse(Ubcs, System.Globalization.NumberStyles.HexNumber);
                         Ubcs = writeubckey1int.ToString("X2");
@@ -158,6 +159,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(3);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -239,6 +241,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(5);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -285,6 +288,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(7);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -334,6 +338,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(9);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -376,6 +381,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(11);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -417,6 +423,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(13);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -458,6 +465,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(16);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -489,6 +497,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(17);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -515,6 +524,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(18);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -541,6 +551,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(19);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -567,6 +578,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(20);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -593,6 +605,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(21);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -619,6 +632,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(22);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -645,6 +659,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(23);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -671,6 +686,7 @@ namespace IOFlasher
             {
                 try
                 {
+                    temp_buffer.Clear();
                     temp_buffer.Add(24);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
@@ -699,6 +715,7 @@ namespace IOFlasher
                     // This record's first byte does not follow the sequence used by the earlier
                     // options. The value and its complement still use the same six-byte header
                     // shape.
+                    temp_buffer.Clear();
                     temp_buffer.Add(126);
                     temp_buffer.Add(0x48);
                     temp_buffer.Add(0);
