@@ -387,8 +387,9 @@ namespace IOFlasher
                 stkCKAWUSEL_STM8AF.Visibility = Visibility.Visible;
                 this.stkPRSC_STM8AF.Visibility = Visibility.Visible;
                 stkHSECNT_STM8AF.Visibility = Visibility.Visible;
-                // In this branch the TMU control is addressed as cbTMU_STM8AF, while the smaller
-                // STM8AF branches hide stkTMU_STM8AF.
+                // This branch shows the TMU panel stkTMU_STM8AF, which the smaller STM8AF branches
+                // hide, along with cbTMU_STM8AF.
+                this.stkTMU_STM8AF.Visibility = Visibility.Visible;
                 this.cbTMU_STM8AF.Visibility = Visibility.Visible;
                 this.stkWait_STM8AF.Visibility = Visibility.Visible;
                 this.stkReserved_STM8AF.Visibility = Visibility.Visible;
@@ -430,6 +431,7 @@ namespace IOFlasher
                 stkCKAWUSEL_STM8AF.Visibility = Visibility.Visible;
                 this.stkPRSC_STM8AF.Visibility = Visibility.Visible;
                 stkHSECNT_STM8AF.Visibility = Visibility.Visible;
+                this.stkTMU_STM8AF.Visibility = Visibility.Visible;
                 this.cbTMU_STM8AF.Visibility = Visibility.Visible;
                 this.stkWait_STM8AF.Visibility = Visibility.Visible;
                 this.stkReserved_STM8AF.Visibility = Visibility.Visible;
