@@ -1495,6 +1495,7 @@ namespace IOFlasher
                 {
                     DB9.GlobleClass.uc_MainWindow.ShowMessage("Not able to communicate with programmer . Remove the programer from USB port and re-insert", "Hardware Error");
                     DB9.GlobleClass.uc_MainWindow.Update_logfile_n_logwin("Not able to communicate with programmer . Remove the programer from USB port and re-insert !");
+                    DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
 
                     this.ClosePort();
                 }

@@ -156,8 +156,8 @@ namespace IOFlasher
             // error message.
             try
             {
-                // The window stays disabled after the query is sent; nothing in this method
-                // enables it again, and a closed or unnamed port leaves it disabled as well.
+                // The window stays disabled after the query is sent, until the reply enables it
+                // again; a port that does not open, or a failure, enables it here.
                 main_win.IsEnabled = false;
                 // An empty port name means no device was found, so no open is attempted.
                 if(txbsnport.Text != "")
@@ -195,10 +195,12 @@ namespace IOFlasher
                         db9.Special_cmd = true;
                         db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                     }
+                    else main_win.IsEnabled = true;
                 }
             }
             catch
             {
+                main_win.IsEnabled = true;
             }
         }
 

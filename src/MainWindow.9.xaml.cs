@@ -118,8 +118,8 @@ namespace IOFlasher
             try
             {
                
-                    // The window stays disabled until Update_MinWindow runs on the UI thread and
-                    // sets IsEnabled back to true.
+                    // After a request is sent, the window stays disabled until Update_MinWindow
+                    // runs on the UI thread and sets IsEnabled back to true.
                     main_win.IsEnabled = false;
                     if (txbsnport.Text != "")
                     {
@@ -162,14 +162,17 @@ namespace IOFlasher
                         }
                         else
                         {
-
+                            main_win.IsEnabled = true;
                         }
                     }
+                    else main_win.IsEnabled = true;
 
                 
             }
-            catch 
+            catch (Exception ex)
             {
+                main_win.IsEnabled = true;
+                System.Windows.MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
 
@@ -455,10 +458,15 @@ namespace IOFlasher
                         db9.Special_cmd = true;
                         db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                     }
+                    else main_win.IsEnabled = true;
                 }
+                else main_win.IsEnabled = true;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                main_win.IsEnabled = true;
+                System.Windows.MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
 
         }
 
@@ -493,10 +501,15 @@ namespace IOFlasher
                         db9.Special_cmd = true;
                         db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                     }
+                    else main_win.IsEnabled = true;
                 }
+                else main_win.IsEnabled = true;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                main_win.IsEnabled = true;
+                System.Windows.MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
         }
 
         
