@@ -103,7 +103,7 @@ namespace SOLVONOR
                     int cbNRST = 3;
                     // Bits 27 and 28. The list items are added in pattern order, so the index
                     // equals the two-bit value.
-                    string cbNRSTval = OptionByte_0.Substring(27, 2);
+                    string cbNRSTval = IOFlasher.clsCommon.stringReverseString1(OptionByte_0.Substring(27, 2));
                     if (cbNRSTval == "00") cbNRST = 0;
                     else if (cbNRSTval == "01") cbNRST = 1;
                     else if (cbNRSTval == "10") cbNRST = 2;
@@ -245,8 +245,8 @@ namespace SOLVONOR
                 // A two-bit field. The default of 3 remains only if the characters do not match a
                 // pattern.
                 int cbBORR_LEV = 3;
-                // Characters 11 and 12 of the reversed word, in that order.
-                string cbBORR_LEVval = OptionByte_0.Substring(11, 2);
+                // Characters 11 and 12 of the reversed word, put back in bit 12, bit 11 order.
+                string cbBORR_LEVval = IOFlasher.clsCommon.stringReverseString1(OptionByte_0.Substring(11, 2));
                 if (cbBORR_LEVval == "00") cbBORR_LEV = 0;
                 else if (cbBORR_LEVval == "01") cbBORR_LEV = 1;
                 else if (cbBORR_LEVval == "10") cbBORR_LEV = 2;
@@ -274,8 +274,8 @@ namespace SOLVONOR
 
                 ((MainWindow)Application.Current.MainWindow).cbBORF_LEV_STM32G0.Items.Clear();
                 int cbBORF_LEV = 3;
-                // Characters 9 and 10 of the reversed word, in that order.
-                string cbBORF_LEVval = OptionByte_0.Substring(9, 2);
+                // Characters 9 and 10 of the reversed word, put back in bit 10, bit 9 order.
+                string cbBORF_LEVval = IOFlasher.clsCommon.stringReverseString1(OptionByte_0.Substring(9, 2));
                 if (cbBORF_LEVval == "00") cbBORF_LEV = 0;
                 else if (cbBORF_LEVval == "01") cbBORF_LEV = 1;
                 else if (cbBORF_LEVval == "10") cbBORF_LEV = 2;
@@ -887,8 +887,8 @@ namespace SOLVONOR
             text3 = c17 + c18 + c19 + c20 + c21 + c22;
             string g14 = Convert.ToInt32(text3, 2).ToString("X");
             text3 = g14.PadLeft(2, '0'); byte bytes_d = Convert.ToByte(text3, 16);
-            // If no RDP item is selected, "CC" (level 2) is written.
-            string rdp_val = "CC";
+            // If no RDP item is selected, "AA" (level 0) is written.
+            string rdp_val = "AA";
 
             if (((MainWindow)Application.Current.MainWindow).cbRDP_STM32G0.SelectedIndex == 0) rdp_val = "AA";
 

@@ -478,9 +478,9 @@ namespace SOLVONOR
 
             //RDP
 
-            string rdp_ = "CC";
-            // The selection maps to AA, 55 or CC, and any other index keeps CC. The "Others" item
-            // of level 1 is always written as 55.
+            string rdp_ = "AA";
+            // The selection maps to AA, 55 or CC, and any other index keeps AA (level 0). The
+            // "Others" item of level 1 is always written as 55.
             if (((MainWindow)System.Windows.Application.Current.MainWindow).cbRDP_STM32L4.SelectedIndex == 0)
                 rdp_ = "AA";
             if (((MainWindow)System.Windows.Application.Current.MainWindow).cbRDP_STM32L4.SelectedIndex == 1)
