@@ -353,15 +353,15 @@ namespace SOLVONOR
                 ((MainWindow)Application.Current.MainWindow).cbPCROP_RDP_STM32G0.Items.Clear();
                 if (IOFlasher.Config_Model.MCUDEVICE == "31" || IOFlasher.Config_Model.MCUDEVICE == "33")
                 {
-                    // Same as above: the cursor advances past this word. PCROP_RDP is always set
-                    // to index 0 rather than decoded from the word.
+                    // Same as above: the cursor advances past this word. PCROP_RDP is its top bit,
+                    // index 31 of the reversed word.
                     String OptionByte_2 = option_byte_array[op_count]; op_count++;
                     OptionByte_2 = IOFlasher.clsCommon.stringReverseString1(OptionByte_2);
                     ((MainWindow)Application.Current.MainWindow).gbblockJ.Visibility = System.Windows.Visibility.Visible;
                     ((MainWindow)Application.Current.MainWindow).stPCROP_RDP.Visibility = System.Windows.Visibility.Visible;
                     ((MainWindow)Application.Current.MainWindow).cbPCROP_RDP_STM32G0.Items.Add("0: Not erased by the mass erase on RDP change");
                     ((MainWindow)Application.Current.MainWindow).cbPCROP_RDP_STM32G0.Items.Add("1: Erased by the mass erase on RDP change");
-                    ((MainWindow)Application.Current.MainWindow).cbPCROP_RDP_STM32G0.SelectedIndex = 0;
+                    ((MainWindow)Application.Current.MainWindow).cbPCROP_RDP_STM32G0.SelectedIndex = Convert.ToInt32(OptionByte_2.Substring(31, 1));
                 }
                 else
                 {

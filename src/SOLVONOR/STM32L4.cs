@@ -989,10 +989,9 @@ namespace SOLVONOR
                 ((MainWindow)System.Windows.Application.Current.MainWindow).cbnRST_STOP_STM32L4.Items.Add("1: No reset generated when entering the Stop mode");
                 ((MainWindow)System.Windows.Application.Current.MainWindow).cbnRST_STOP_STM32L4.SelectedIndex = Convert.ToInt32(dUser_14);
 
-                // Characters 8 to 10 are the low three bits of the BOR byte, read low bit first. A
-                // saved code of 001 therefore appears here as "100" and selects level 4, while 100
-                // appears as "001" and selects level 1.
-                string dUser_15 = r_cmd_4.Substring(8, 3);
+                // Characters 8 to 10 are the low three bits of the BOR byte, read low bit first.
+                // Reversing them restores the most-significant-first code that the encoder wrote.
+                string dUser_15 = IOFlasher.clsCommon.stringReverseString1(r_cmd_4.Substring(8, 3));
 
                 // A code outside the five listed patterns falls back to index 3.
                 int dBOR_ = 3;
@@ -1050,8 +1049,7 @@ namespace SOLVONOR
 
                 ((MainWindow)System.Windows.Application.Current.MainWindow).gbPCROP1L4.Visibility = Visibility.Visible;
 
-                // The PCROP_RDP word is consumed, but the combo below is always reset to index 0
-                // whatever its top bit holds.
+                // The PCROP_RDP word is consumed, and its top bit selects the combo below.
                 string dPCROP_RDP1 = BinaryTable[i];
                 i++;
 
@@ -1061,7 +1059,7 @@ namespace SOLVONOR
                 ((MainWindow)System.Windows.Application.Current.MainWindow).stPCROP_RDPL4.Visibility = Visibility.Visible;
                 ((MainWindow)System.Windows.Application.Current.MainWindow).cbPCROP_RDP_STM32L4.Items.Add("0: Not erased by the mass erase on RDP change");
                 ((MainWindow)System.Windows.Application.Current.MainWindow).cbPCROP_RDP_STM32L4.Items.Add("1: Erased by the mass erase on RDP change");
-                ((MainWindow)System.Windows.Application.Current.MainWindow).cbPCROP_RDP_STM32L4.SelectedIndex = 0;
+                ((MainWindow)System.Windows.Application.Current.MainWindow).cbPCROP_RDP_STM32L4.SelectedIndex = Convert.ToInt32(dPCROP_RDP1.Substring(31, 1));
                 ((MainWindow)System.Windows.Application.Current.MainWindow).stPCROP1_ENDL4.Visibility = Visibility.Visible;
 
                 // The WRP1A and WRP1B words only advance the index and show their groups; their
