@@ -587,9 +587,8 @@ namespace IOFlasher
                 cbWRP1A_STRT_STM32G0.Text = p.ToString("X");
 
                 WRP1A_STRT_msg.Text = "";
-                // This reads the end box without an empty check, unlike the PCROP handlers. If the
-                // end box is empty, int.Parse throws FormatException.
-                int p1 = int.Parse(cbWRP1A_END_STM32G0.Text, System.Globalization.NumberStyles.HexNumber);
+                // An empty end box is compared as the stored clamped end page.
+                int p1 = int.Parse(cbWRP1A_END_STM32G0.Text != "" ? cbWRP1A_END_STM32G0.Text : Config_Model.WRP1A_END_STM32G0, System.Globalization.NumberStyles.HexNumber);
 
                 if (p > p1)
                 {
@@ -682,8 +681,8 @@ namespace IOFlasher
                 cbWRP1B_STRT_STM32G0.Text = p.ToString("X");
 
                 WRP1B_STRT_msg.Text = "";
-                // As with WRP1A, the end box is parsed without an empty-text fallback.
-                int p1 = int.Parse(cbWRP1B_END_STM32G0.Text, System.Globalization.NumberStyles.HexNumber);
+                // As with WRP1A, an empty end box is compared as the stored clamped end page.
+                int p1 = int.Parse(cbWRP1B_END_STM32G0.Text != "" ? cbWRP1B_END_STM32G0.Text : Config_Model.WRP1B_END_STM32G0, System.Globalization.NumberStyles.HexNumber);
 
                 if (p > p1)
                 {
