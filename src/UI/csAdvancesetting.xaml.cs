@@ -45,7 +45,6 @@ namespace IOFlasher.UI
             // This stays true while the dialog is open. Only a successful Apply clears it at 985,
             // so closing any other way leaves it set.
             Config_Model.IsAdvanceEnable = true;
-            cofigByDefualt();
             // Only 1 to 5 are added, so the key count index is count - 1, as used at 218.
             for (int i = 1; i <= 256; i++)
             {
@@ -59,6 +58,7 @@ namespace IOFlasher.UI
             cbEnrpSize.Items.Add("128bits");
             cbEnrpSize.Items.Add("192bits");
             cbEnrpSize.Items.Add("256bits");
+            cofigByDefualt();
             txtMfgsize.Text = Config_Model.Mfg_Data_Size;
         }
 
@@ -126,27 +126,26 @@ namespace IOFlasher.UI
                 cbnok.IsEnabled = false;
             }
             txtEcrypAdr.Text = Config_Model.EncyptioKey_Addr;
-            cbEnrpSize.SelectedIndex = Convert.ToInt32(Config_Model.EncyptioKey_Size);
-            // A stored count of 1 selects index 0. Values above 5 fall outside the five items
-            // added in the constructor.
-            cbnok.SelectedIndex = Convert.ToInt32(Config_Model.NoOf_EncyptioKey) - 1;
-
-            // Setting SelectedIndex at 217 raises cbEnrpSize_SelectionChanged, which stores the
-            // combo text such as "192bits" in tamp_EncyptioKey_Size. This line then replaces it
-            // with the stored config value. The size lookups below match only the "…bits" strings,
-            // so until the user picks a size again, the key size counts as 0.
-            tamp_EncyptioKey_Size = Config_Model.EncyptioKey_Size;
-            tamp_NoOf_EncyptioKey = Config_Model.NoOf_EncyptioKey;
 
             // Stored key sizes "22", "36" and "50" are rewritten to the combo index form "0", "1"
-            // and "2". The combo index at 217 was already read from the stored value before this
-            // rewrite.
+            // and "2". The combo index below is read from the stored value after this rewrite.
             if (Config_Model.EncyptioKey_Size == "22")
                 Config_Model.EncyptioKey_Size = "0";
             else if (Config_Model.EncyptioKey_Size == "36")
                 Config_Model.EncyptioKey_Size = "1";
             else if (Config_Model.EncyptioKey_Size == "50")
                 Config_Model.EncyptioKey_Size = "2";
+
+            cbEnrpSize.SelectedIndex = Convert.ToInt32(Config_Model.EncyptioKey_Size);
+            // A stored count of 1 selects index 0. Values above 5 fall outside the five items
+            // added in the constructor.
+            cbnok.SelectedIndex = Convert.ToInt32(Config_Model.NoOf_EncyptioKey) - 1;
+
+            // Setting SelectedIndex above raises cbEnrpSize_SelectionChanged, which stores the
+            // combo text such as "192bits" in tamp_EncyptioKey_Size. This line keeps that combo
+            // text, so the size lookups match the "…bits" strings.
+            tamp_EncyptioKey_Size = Convert.ToString(cbEnrpSize.SelectedValue);
+            tamp_NoOf_EncyptioKey = Config_Model.NoOf_EncyptioKey;
 
             // The log records the serial settings as loaded, before the user changes anything.
             string message = "Default setting :Serial No Enable :" + Config_Model.SnEnable +
@@ -425,7 +424,8 @@ namespace IOFlasher.UI
                     MFG_Verified = false;
                 }
                 else if ((tamp_MFG_Data_Addr >= tamp_sn_start_address && tamp_MFG_Data_Addr <= tamp_sn_end_address ||
-                    end_MFG_Data_Addr >= tamp_sn_start_address && end_MFG_Data_Addr <= tamp_sn_end_address)
+                    end_MFG_Data_Addr >= tamp_sn_start_address && end_MFG_Data_Addr <= tamp_sn_end_address ||
+                    tamp_MFG_Data_Addr <= tamp_sn_start_address && end_MFG_Data_Addr >= tamp_sn_end_address)
                     && tamp_SnEnable == "255")
                 {
                     txbmsg.Text = "This [0x" + txtMFGAddress.Text + "] Address Overwriting with Serial No Memory.";
@@ -518,7 +518,8 @@ namespace IOFlasher.UI
                     MFG_Verified = false;
                 }
                 else if ((tamp_MFG_Data_Addr >= tamp_sn_start_address && tamp_MFG_Data_Addr <= tamp_sn_end_address ||
-                    end_MFG_Data_Addr >= tamp_sn_start_address && end_MFG_Data_Addr <= tamp_sn_end_address)
+                    end_MFG_Data_Addr >= tamp_sn_start_address && end_MFG_Data_Addr <= tamp_sn_end_address ||
+                    tamp_MFG_Data_Addr <= tamp_sn_start_address && end_MFG_Data_Addr >= tamp_sn_end_address)
                     && tamp_SnEnable == "255")
                 {
                     txbmsg.Text = "This [0x" + txt.Text + "] Address Overwriting with Serial No Memory.";
@@ -600,7 +601,8 @@ namespace IOFlasher.UI
                         MFG_Verified = false;
                     }
                     else if ((tamp_MFG_Data_Addr >= tamp_sn_start_address && tamp_MFG_Data_Addr <= tamp_sn_end_address ||
-                        end_MFG_Data_Addr >= tamp_sn_start_address && end_MFG_Data_Addr <= tamp_sn_end_address)
+                        end_MFG_Data_Addr >= tamp_sn_start_address && end_MFG_Data_Addr <= tamp_sn_end_address ||
+                        tamp_MFG_Data_Addr <= tamp_sn_start_address && end_MFG_Data_Addr >= tamp_sn_end_address)
                         && tamp_SnEnable == "255")
                     {
                         txbmsg.Text = "This [0x" + txtMFGAddress.Text + "] Address Overwriting with Serial No Memory.";
