@@ -530,15 +530,16 @@ namespace IOFlasher
                         sEPROMname = "";
                         // Long file names are shortened to the first 16 characters, then "...",
                         // then the last four characters. For example, a 30-character name becomes
-                        // 23 characters. Names of 16 characters or fewer leave the box empty,
-                        // because sflsname was reset to "".
+                        // 23 characters. Names of 16 characters or fewer are shown whole.
                         if (Config_Model.Flash_File_Name.Length > 16)
                             sflsname = Config_Model.Flash_File_Name.Substring(0, 16) + "..." +
                                        Config_Model.Flash_File_Name.Substring(Config_Model.Flash_File_Name.Length - 4, 4);
+                        else sflsname = Config_Model.Flash_File_Name;
                         txbflashfilename.Text = sflsname;
                         if (Config_Model.EEPROM_File_Name.Length > 16)
                             sEPROMname = Config_Model.EEPROM_File_Name.Substring(0, 16) + "..." +
                                          Config_Model.EEPROM_File_Name.Substring(Config_Model.EEPROM_File_Name.Length - 4, 4);
+                        else sEPROMname = Config_Model.EEPROM_File_Name;
                         txbeepromfilename.Text = sEPROMname;
                         // The serial number sits in the last 8 bytes of flash and is stored as 8
                         // hex digits. For example, FLASHADDRESS "8000" with FLASHSIZE "8000" gives

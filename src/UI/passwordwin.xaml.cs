@@ -45,10 +45,12 @@ namespace IOFlasher.UI
                 win.sEPROMname = "";
                 // A name longer than sixteen characters is shown as its first sixteen characters,
                 // then "...", then its last four, which keeps a file extension visible. A name of
-                // sixteen characters or fewer leaves the display empty.
+                // sixteen characters or fewer is shown whole.
                 if (Config_Model.Flash_File_Name.Length > 16) win.sflsname = Config_Model.Flash_File_Name.Substring(0, 16) + "..." + Config_Model.Flash_File_Name.Substring(Config_Model.Flash_File_Name.Length - 4, 4);
+                else win.sflsname = Config_Model.Flash_File_Name;
                 win.txbflashfilename.Text = win.sflsname;
                 if (Config_Model.EEPROM_File_Name.Length > 16) win.sEPROMname = Config_Model.EEPROM_File_Name.Substring(0, 16) + "..." + Config_Model.EEPROM_File_Name.Substring(Config_Model.EEPROM_File_Name.Length - 4, 4);
+                else win.sEPROMname = Config_Model.EEPROM_File_Name;
                 win.txbeepromfilename.Text = win.sEPROMname;
 
                 // The STM8 check runs first, so a family name containing both strings gets the
@@ -105,8 +107,10 @@ namespace IOFlasher.UI
                     win.sflsname = "";
                     win.sEPROMname = "";
                     if (Config_Model.Flash_File_Name.Length > 16) win.sflsname = Config_Model.Flash_File_Name.Substring(0, 16) + "..." + Config_Model.Flash_File_Name.Substring(Config_Model.Flash_File_Name.Length - 4, 4);
+                    else win.sflsname = Config_Model.Flash_File_Name;
                     win.txbflashfilename.Text = win.sflsname;
                     if (Config_Model.EEPROM_File_Name.Length > 16) win.sEPROMname = Config_Model.EEPROM_File_Name.Substring(0, 16) + "..." + Config_Model.EEPROM_File_Name.Substring(Config_Model.EEPROM_File_Name.Length - 4, 4);
+                    else win.sEPROMname = Config_Model.EEPROM_File_Name;
                     win.txbeepromfilename.Text = win.sEPROMname;
 
                     if (Config_Model.G_DEVICE_FAMILY_NAME.Contains("STM8"))
