@@ -126,11 +126,11 @@ namespace IOFlasher.UI
                     // The folder and file are named without spaces, as write_data saves them.
                     projectname = projectname.Replace(" ", "");
                     string saveFileName = projectname + ".ioproj";
-                    // If the target folder already exists, the method does nothing: no file is
+                    // If the target folder already exists, the method only shows a message: no file is
                     // written, no log entry is made and the window stays open.
                     if (System.IO.Directory.Exists(projloc + "\\" + projectname))
                     {
-
+                        MessageBox.Show("The project folder already exists !");
                     }
                     else
                     {
@@ -329,13 +329,14 @@ namespace IOFlasher.UI
 
 
                 bool flg = false;
-                // The configuration dialog opens even if creation failed or the folder already
-                // existed, because flg is set to true unconditionally.
+                // The configuration dialog opens only if the project file was written.
+                createdFlag = 0;
                 CreateIOProject(projLoc_textBox.Text, projectName_textBox.Text, versiov_textBox.Text,pswd);
 
-                this.Close();
+                flg = createdFlag == 1;
 
-                flg = true;
+                if (flg)
+                    this.Close();
 
 
                 if (flg)
