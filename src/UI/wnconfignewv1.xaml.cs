@@ -352,8 +352,8 @@ namespace IOFlasher.UI
         private bool load_Family()
         {
             bool result = true;
-            // identer is 1 only after a manufacturer returned no families; load_Controller then
-            // skips the lookup.
+            // identer is 1 after a manufacturer returned no families and while the family list is
+            // cleared; load_Controller then skips the lookup.
             this.identer = 0;
             // Throws if no manufacturer is selected, for example when the list is cleared.
             string text = this.cbManufacturer.SelectedItem.ToString();
@@ -370,6 +370,9 @@ namespace IOFlasher.UI
             {
                 if (deviceFamilyDetailsByManufacturer != null)
                 {
+                    this.identer = 1;
+                    this.cbDevFemly.Items.Clear();
+                    this.identer = 0;
                     foreach (System.Data.DataRow dataRow in deviceFamilyDetailsByManufacturer.Tables[0].Rows)
                     {
                         // The family column is named after the manufacturer, so the selected
@@ -577,7 +580,7 @@ namespace IOFlasher.UI
                     }
                     // Counter limit must fit in an unsigned 32-bit value; at or above 4294967295
                     // nothing below is applied and SaveConfigSettings is skipped. An empty or
-                    // non-numeric box throws and the catch silently drops the whole apply.
+                    // non-numeric box throws and the catch reports it and drops the whole apply.
                     if (Convert.ToInt64(this.txtCounterLimit.Text) < 4294967295L)
                     {
                         Config_Model.Loctxt = this.txtCounterLimit.Text;
@@ -589,7 +592,7 @@ namespace IOFlasher.UI
                         uint num3 = Convert.ToUInt32(int.Parse(Config_Model.EEPROMADDRESS, System.Globalization.NumberStyles.HexNumber));
                         uint num4 = num3 + Convert.ToUInt32(int.Parse(Config_Model.EEPROMSIZE, System.Globalization.NumberStyles.HexNumber));
                         uint num5 = Convert.ToUInt32(int.Parse(Config_Model.SnMemAddress, System.Globalization.NumberStyles.HexNumber));
-                        Config_Model.SnMemAddress = Config_Model.SnMemAddress;
+                        Config_Model.SnMemAddress = this.txtMemAddress.Text;
                         Config_Model.SnIncrement = this.txtIncrementBy.Text;
                         Config_Model.SnSerialBase = this.txtSerialNBase.Text;
                         isChecked = this.rbPSSEnable.IsChecked;
@@ -728,8 +731,10 @@ namespace IOFlasher.UI
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Config_Model.serialmem_valid = false;
+                MessageBox.Show(ex.Message, "Config", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -865,11 +870,12 @@ namespace IOFlasher.UI
                                 double num2 = Convert.ToDouble(Config_Model.volt_max);
                                 double num3 = 0.0;
                                 num3 = num;
+                                this.cbSupplyfrProgrammer.Items.Clear();
                                 while (num3 <= num2 + 0.1)
                                 {
                                     string item = string.Format("{0:0.0}", num3);
-                                    // Items are added without clearing, so picking another part
-                                    // appends a second voltage range.
+                                    // The list is cleared first, so picking another part
+                                    // replaces the voltage range.
                                     this.cbSupplyfrProgrammer.Items.Add(item);
                                     num3 += 0.1;
                                 }
@@ -935,6 +941,8 @@ namespace IOFlasher.UI
                     // Encryption key area sits 160 (0xA0) bytes below the manufacturing data.
                     // Example: "0800FEF8" - 0xA0 gives "0800FE58".
                     Config_Model.EncyptioKey_Addr = Convert.ToInt32(Convert.ToString(int.Parse(Config_Model.Mfg_Data_Addr, NumberStyles.HexNumber) - 160)).ToString("X").PadLeft(8, '0');
+                    // Apply_setting stores the address box, so it is given the new address.
+                    this.txtMemAddress.Text = Config_Model.SnMemAddress;
                     ConfigurationCMD.defualt_option();
                     if (Config_Model.G_DEVICE_PART_NO.Contains("STM32G0")) {
                         SOLVONOR.STM32G0.Load_database_STM32G0_();
@@ -952,9 +960,9 @@ namespace IOFlasher.UI
                 // moving it after would redo the address derivation on every save.
                 Config_Model.DEFAULT_Selected_Part_No = Config_Model.CURRENT_Selected_Part_No;
                 this.Apply_setting();
-                // serialmem_valid is only set true inside SaveConfigSettings; if Apply_setting
-                // bailed out early or threw, the stale value from a previous save decides whether
-                // the project file is written.
+                // serialmem_valid is only set true inside SaveConfigSettings and is cleared when
+                // Apply_setting throws; if Apply_setting bailed out early, the stale value from a
+                // previous save decides whether the project file is written.
                 if (Config_Model.serialmem_valid)
                 {
                     string path = "";
@@ -1048,13 +1056,14 @@ namespace IOFlasher.UI
                         File.AppendAllText(clsCommon.AppPath(clsCommon.Default_File_name), text2 + Environment.NewLine);
                     }
                     string text3 = clsSecurity.CalculateMD5(clsCommon.AppPath(clsCommon.Default_File_name));
-                    // The window closes only on a successful save; any exception is swallowed and
+                    // The window closes only on a successful save; any exception is reported and
                     // leaves it open.
                     base.Close();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Save", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -1199,6 +1208,7 @@ namespace IOFlasher.UI
                 csAdvancesetting.ShowInTaskbar = false;
                 csAdvancesetting.Owner = this;
                 csAdvancesetting.ShowDialog();
+                this.txtMemAddress.Text = Config_Model.SnMemAddress;
             }
         }
 
