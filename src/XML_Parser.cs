@@ -45,7 +45,7 @@ namespace IOFlasher
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 
