@@ -110,11 +110,10 @@ namespace IOFlasher
             if (table.Rows.Count == 1)
             {
                 sbCols.Append("UPDATE STM8Controller SET ");
-                // Sets the name to its current value, and the comma after FlashBuffer comes
-                // straight before WHERE, so the statement text ends its SET list with a trailing
-                // comma.
+                // Sets the name to its current value; FlashBuffer is the last column in the SET
+                // list, so no comma follows it before WHERE.
                 sbCols.AppendFormat("[Name]='{0}',", SqlText(tObj[0].ToString()));
-                sbCols.AppendFormat("[FlashBuffer]='{0}',", BitConverter.ToString(Config_Model.Flash_Buffer));
+                sbCols.AppendFormat("[FlashBuffer]='{0}'", BitConverter.ToString(Config_Model.Flash_Buffer));
                 sbWhe.AppendFormat(" WHERE [Name]='{0}'", SqlText(tObj[0].ToString()));
             }
 
