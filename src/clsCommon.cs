@@ -330,7 +330,7 @@ namespace IOFlasher
             int _Itering = int.Parse(stratAdd, System.Globalization.NumberStyles.HexNumber); //Address in Integer
             for (int i = 0; i < Blk_Cnt; i++)
             {
-                string StartAdd = _Itering.ToString("X2");
+                string StartAdd = _Itering.ToString("X4");
                 byte[] rr = BitConverter.GetBytes(_Itering);
 
                 // Only the two low address bytes are swapped into big-endian order for the
