@@ -177,12 +177,17 @@ namespace IOFlasher
             {
                 Page_No = FLASH_SECTOR_22;
             }
+            else if (add < clsSTM32F4.ADDR_STM32F4_SECTOR_23 + 0x20000 && add >= clsSTM32F4.ADDR_STM32F4_SECTOR_23)
+            {
+                // Sector 23 is 128 KiB, so it ends at 0x8200000.
+                Page_No = FLASH_SECTOR_23;
+            }
             else
             {
                 // Every address not matched above lands here. That covers both addresses below
-                // 0x8000000, including the 0 from null, and addresses at or above 0x81E0000, so
-                // all of them report sector 23.
-                Page_No = FLASH_SECTOR_23;
+                // 0x8000000, including the 0 from null, and addresses at or above 0x8200000;
+                // none of them lies in any sector.
+                throw new ArgumentOutOfRangeException("address");
             }
 
             return Page_No;
