@@ -88,8 +88,8 @@ namespace IOFlasher
                 }
                 else
                 {
-                    // Only status "0" and "255" add a row; any other status adds nothing, so grid
-                    // positions then stop matching buffer positions.
+                    // Status "0" and "255" add an enabled row; any other status adds a disabled row,
+                    // so grid positions keep matching buffer positions.
                     if (Tmp_Config_Model.Proj_PASSWORD_STATUS == "0")
                     {
                         img_url = clsCommon.AppPath("unlock-48.png");
@@ -120,6 +120,19 @@ namespace IOFlasher
                             PictureFilePath = new System.Uri(img_url),
                             PictureTooltip = "This is password protected.",
                             btnEnabled = true
+                        });
+                    }
+                    else
+                    {
+                        PersonsInfo.Add(new RecordInfo
+                        {
+                            BlockName = Tmp_Config_Model.SAVEBLOCKNUMBER,
+                            Company = Tmp_Config_Model.Proj_Company,
+                            ProjectName = Tmp_Config_Model.Proj_NAME,
+                            ProjectVersion = Tmp_Config_Model.Proj_VERSION,
+                            DateTime = Tmp_Config_Model.Proj_Create_Date,
+                            McuPartNo = Tmp_Config_Model.G_DEVICE_PART_NO,
+                            btnEnabled = false
                         });
                     }
                 }

@@ -37,5 +37,26 @@ namespace IOFlasher.Tests
             Assert.Equal(clsCommon.AppPath("lock-48.png"), rows[1].PictureFilePath.LocalPath);
             Assert.True(rows[1].btnEnabled);
         }
+
+        [Fact]
+        public void BlockWithOtherPasswordStatusKeepsItsRowSoLaterRowsMatchTheirBlocks()
+        {
+            Config_Model.Proj_PASSWORD_STATUS = "7";
+            Config_Model.SAVEBLOCKNUMBER = "0";
+            byte[] odd = ConfigurationCMD.config_Buffer_STM32();
+            Config_Model.Proj_PASSWORD_STATUS = "0";
+            Config_Model.SAVEBLOCKNUMBER = "1";
+            byte[] open = ConfigurationCMD.config_Buffer_STM32();
+            Config_Model.Read_Config_Buff.Clear();
+            Config_Model.Read_Config_Buff.Add(odd);
+            Config_Model.Read_Config_Buff.Add(open);
+
+            var rows = new DataGridViewModel().PersonsInfo;
+
+            Assert.Equal(2, rows.Count);
+            Assert.False(rows[0].btnEnabled);
+            Assert.Equal("1", rows[1].BlockName);
+            Assert.True(rows[1].btnEnabled);
+        }
     }
 }
