@@ -220,10 +220,10 @@ namespace nsCommon
             StreamReader SR = new StreamReader(_fn);
             while (!EOFstream)
             {
-                // At end of file ReadLine returns null, and that null is still passed on as one
-                // last command before the loop ends.
+                // At end of file ReadLine returns null, and the loop ends without running it as a
+                // command.
                 SQLCommand = SR.ReadLine();
-                if (SQLCommand == null) EOFstream = true;
+                if (SQLCommand == null) break;
                 try
                 {
 
