@@ -373,7 +373,7 @@ namespace IOFlasher
                             // the data. The FF footer is added after it and is not included.
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         }
@@ -440,7 +440,7 @@ namespace IOFlasher
                             }
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         }
@@ -477,7 +477,7 @@ namespace IOFlasher
 
                         byte csbyte1 = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(csbyte1);
-                        FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                         DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                         send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         // The check runs after the send, so the packet that reaches the count is
@@ -495,15 +495,15 @@ namespace IOFlasher
                     case State.SEND_PROTECT_CMD:
                             State.Previous_State = State.SEND_PROTECT_CMD;
                             State.Current_State = State.SEND_EXIT;
-                            FlashBuffer.header[0] = 0x49;
-                            FlashBuffer.header[1] = 0x4F;
+                            FlashBuffer.header[0] = HAEDER_FOOTER.HEADER0;
+                            FlashBuffer.header[1] = HAEDER_FOOTER.HEADER1;
                             FlashBuffer.header[2] = CMDTYPE.CMD_NO_ADDR_NO_DATA;
                             FlashBuffer.header[3] = CMD_ID.PROTECT_TARGET_CMD;
                             FlashBuffer.TX_Serial_Data.Clear();
                             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
                             byte csbyte3 = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte3);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         break;
@@ -577,7 +577,7 @@ namespace IOFlasher
                             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                 
                 }
@@ -649,7 +649,7 @@ namespace IOFlasher
                                      Config_Model.Show_Pprgress_bar = true;
                                 }
 
-                                if (BufferRX[0] == 0x49 && BufferRX[1] == 0x4F)
+                                if (BufferRX[0] == HAEDER_FOOTER.HEADER0 && BufferRX[1] == HAEDER_FOOTER.HEADER1)
                                 {
                                     // A config block is taken only once RxCount reaches the config
                                     // buffer length minus 5. Until then each partial event does
@@ -778,7 +778,7 @@ namespace IOFlasher
                             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                             DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
 
@@ -1020,7 +1020,7 @@ namespace IOFlasher
                             }
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         }
@@ -1079,7 +1079,7 @@ namespace IOFlasher
                             }
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         }
@@ -1132,7 +1132,7 @@ namespace IOFlasher
 
                         byte csbyte1 = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(csbyte1);
-                        FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                         DB9.GlobleClass.uc_MainWindow.Update_Progressbar(pgbvalue);
                         send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                         // Exit after OPTIONSIZE packets (hex), or right away when option bytes are
@@ -1211,7 +1211,7 @@ namespace IOFlasher
                             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
                 
                 }
@@ -1278,7 +1278,7 @@ namespace IOFlasher
                             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
                             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                             FlashBuffer.TX_Serial_Data.Add(csbyte);
-                            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+                            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
                             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
 
                         }
@@ -1446,7 +1446,7 @@ namespace IOFlasher
             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
             byte csbyte1 = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
             FlashBuffer.TX_Serial_Data.Add(csbyte1);
-            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
         }
         /// <summary>
@@ -1455,15 +1455,15 @@ namespace IOFlasher
         /// </summary>
         public void Send_CMD_Type1_fun(byte c_id)
         {
-            FlashBuffer.header[0] = 0x49;
-            FlashBuffer.header[1] = 0x4F;
-            FlashBuffer.header[2] = 0x01;
+            FlashBuffer.header[0] = HAEDER_FOOTER.HEADER0;
+            FlashBuffer.header[1] = HAEDER_FOOTER.HEADER1;
+            FlashBuffer.header[2] = CMDTYPE.CMD_NO_ADDR_NO_DATA;
             FlashBuffer.header[3] = c_id;
             FlashBuffer.TX_Serial_Data.Clear();
             FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
             byte csbyte = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
             FlashBuffer.TX_Serial_Data.Add(csbyte);
-            FlashBuffer.TX_Serial_Data.Add((byte)0xFF);
+            FlashBuffer.TX_Serial_Data.Add(HAEDER_FOOTER.FOOTER);
             send( FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
         }
         #region Define Transmit method

@@ -620,7 +620,7 @@ namespace IOFlasher
                     FlashBuffer.TX_Serial_Data.Add(CC);
 
                     // 0xFF trailer comes after the checksum and is not included in it.
-                    FlashBuffer.TX_Serial_Data.Add(0xFF);
+                    FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                     // Special_cmd is set before send so the reply is handled as a special command
                     // and not as flash data.
@@ -686,7 +686,7 @@ namespace IOFlasher
                     // length. It must stay after the length patch.
                     byte CC = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                     FlashBuffer.TX_Serial_Data.Add(CC);
-                    FlashBuffer.TX_Serial_Data.Add(0xFF);
+                    FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                     db9.Special_cmd = true;
                     Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);
@@ -748,7 +748,7 @@ namespace IOFlasher
 
                     byte CC = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                     FlashBuffer.TX_Serial_Data.Add(CC);
-                    FlashBuffer.TX_Serial_Data.Add(0xFF);
+                    FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                     db9.Special_cmd = true;
                     Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);
@@ -794,7 +794,7 @@ namespace IOFlasher
                         byte CC = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(CC);
 
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                         db9.Special_cmd = true;
                         Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);
@@ -849,7 +849,7 @@ namespace IOFlasher
                         byte CC = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(CC);
 
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                         db9.Special_cmd = true;
                         Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);

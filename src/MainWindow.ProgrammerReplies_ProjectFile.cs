@@ -150,7 +150,7 @@ namespace IOFlasher
 
                                 // The trailing 0xFF closes the frame, so a complete request is 6
                                 // bytes: 4 header, 1 checksum, 1 trailer.
-                                FlashBuffer.TX_Serial_Data.Add(0xFF);
+                                FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
                                 
                                 // Special_cmd is raised before send, so the DB9 side treats the
                                 // reply as one of these special commands.
@@ -453,7 +453,7 @@ namespace IOFlasher
 
                         FlashBuffer.TX_Serial_Data.Add(CS_check_08);
 
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                         db9.Special_cmd = true;
                         db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
@@ -496,7 +496,7 @@ namespace IOFlasher
 
                         FlashBuffer.TX_Serial_Data.Add(CS_check_08);
 
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                         db9.Special_cmd = true;
                         db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);

@@ -188,7 +188,7 @@ namespace IOFlasher
                         // (six bytes).
                         byte cs = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(cs);
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                         // Special_cmd marks the frame as a special command; it is set before send
                         // so the reply is handled under that mode.
@@ -224,7 +224,7 @@ namespace IOFlasher
                     FlashBuffer.TX_Serial_Data.AddRange(FlashBuffer.header);
                     byte cs = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                     FlashBuffer.TX_Serial_Data.Add(cs);
-                    FlashBuffer.TX_Serial_Data.Add(0xFF);
+                    FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                     db9.Special_cmd = true;
                     db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
@@ -272,7 +272,7 @@ namespace IOFlasher
                     byte cs = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
 
                     FlashBuffer.TX_Serial_Data.Add(cs);
-                    FlashBuffer.TX_Serial_Data.Add(0xFF);
+                    FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
 
                     db9.Special_cmd = true;
                     db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);

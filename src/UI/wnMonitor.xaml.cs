@@ -82,7 +82,7 @@ namespace IOFlasher.UI
                         // added after it and is not included.
                         byte Ck = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(Ck);
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
                         ((MainWindow)Application.Current.MainWindow).db9.Special_cmd = true;
                         ((MainWindow)Application.Current.MainWindow).db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);//读取设备序列号，条款1点击读取
                     }
@@ -122,7 +122,7 @@ namespace IOFlasher.UI
                         // appended afterwards.
                         byte Ck = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(Ck);
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
                         ((MainWindow)Application.Current.MainWindow).db9.Special_cmd = true;
                         ((MainWindow)Application.Current.MainWindow).db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);//获取目标电压，条款2点击读取
                     }
@@ -164,7 +164,7 @@ namespace IOFlasher.UI
                         // byte is added.
                         byte Ck = ConfigurationCMD.CS_Add_m(FlashBuffer.TX_Serial_Data.ToArray(), FlashBuffer.TX_Serial_Data.ToArray().Length);
                         FlashBuffer.TX_Serial_Data.Add(Ck);
-                        FlashBuffer.TX_Serial_Data.Add(0xFF);
+                        FlashBuffer.TX_Serial_Data.Add(DB9.HAEDER_FOOTER.FOOTER);
                         ((MainWindow)Application.Current.MainWindow).db9.Special_cmd = true;
                         ((MainWindow)Application.Current.MainWindow).db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);//获取计数器计数，条款3点击读取
                     }
