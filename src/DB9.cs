@@ -568,7 +568,7 @@ namespace IOFlasher
               else if(this.BufferRX[0] == CMDREPLY.NACK_HW || this.BufferRX[1] == CMDREPLY.NACK_HW)
                 {
                             Special_cmd = true;
-                            State.Special_cmd_State = 0;
+                            State.Special_cmd_State = (int)Special_CMD_Type.ErrorCMd;
                             FlashBuffer.header[0] = HAEDER_FOOTER.HEADER0;
                             FlashBuffer.header[1] = HAEDER_FOOTER.HEADER1;
                             FlashBuffer.header[2] = CMDTYPE.CMD_NO_ADDR_NO_DATA;
@@ -898,7 +898,7 @@ namespace IOFlasher
                         DB9.GlobleClass.uc_MainWindow.Update_MinWindow();
                         break;
                     #endregion
-                    case 1:
+                    case (int)Special_CMD_Type.ReadConfigCmd:
                         break;
                     #region serial number query
                     // A reply in state 10 clears Special_cmd only when it contains a data frame.
@@ -1202,7 +1202,7 @@ namespace IOFlasher
              else if(this.BufferRX[0] == CMDREPLY.NACK_HW || this.BufferRX[1] == CMDREPLY.NACK_HW)
                 {
                             Special_cmd = true;
-                            State.Special_cmd_State = 0;
+                            State.Special_cmd_State = (int)Special_CMD_Type.ErrorCMd;
                             FlashBuffer.header[0] = HAEDER_FOOTER.HEADER0;
                             FlashBuffer.header[1] = HAEDER_FOOTER.HEADER1;
                             FlashBuffer.header[2] = CMDTYPE.CMD_NO_ADDR_NO_DATA;
@@ -1223,9 +1223,7 @@ namespace IOFlasher
                 switch (State.Special_cmd_State)
                 {
                     #region case Special_CMD_Type.ErrorCMd: 
-                    // Numeric states here stand for the Special_CMD_Type values named in the
-                    // region titles. They must stay equal to the enum values the senders set.
-                    case 0:
+                    case (int)Special_CMD_Type.ErrorCMd:
                         string Error_nack_Cmd = System.BitConverter.ToString(BufferRX);
                         if (Error_nack_Cmd.Contains("49"))
                         {
@@ -1240,7 +1238,7 @@ namespace IOFlasher
                         break;
                     #endregion
                     #region case Special_CMD_Type.ClearErrorCmd: 
-                    case 6:
+                    case (int)Special_CMD_Type.ClearErrorCmd:
                             // Special_cmd is cleared before the reply is checked, so a command
                             // NACK here leaves programmer-command mode. Only the hardware-error
                             // branch turns it back on.
@@ -1285,7 +1283,7 @@ namespace IOFlasher
                         break;
                     #endregion
                     #region case Special_CMD_Type.ReadSerialCMD:
-                    case 4:
+                    case (int)Special_CMD_Type.ReadSerialCMD:
                         string Ser_cmd = System.BitConverter.ToString(BufferRX);
                         Special_cmd = false;
                         if (Ser_cmd.Contains("49"))
@@ -1321,7 +1319,7 @@ namespace IOFlasher
                         break;
                     #endregion
                     #region case Special_CMD_Type.ReadVoltageCMD:
-                    case 2:
+                    case (int)Special_CMD_Type.ReadVoltageCMD:
                         string Vol_cmd = System.BitConverter.ToString(BufferRX);
                         Special_cmd = false;
                         if (Vol_cmd.Contains("49"))
@@ -1341,7 +1339,7 @@ namespace IOFlasher
                         break;
                     #endregion
                     #region case Special_CMD_Type.ReadChipCounterCMD:
-                    case 3:
+                    case (int)Special_CMD_Type.ReadChipCounterCMD:
                         string Count_cmd = System.BitConverter.ToString(BufferRX);
                         Special_cmd = false;
                         if (Count_cmd.Contains("49"))
@@ -1364,7 +1362,7 @@ namespace IOFlasher
                         break;
                     #endregion
                     #region case Special_CMD_Type.ReadIO_FlasherCMD:
-                    case 7:
+                    case (int)Special_CMD_Type.ReadIO_FlasherCMD:
                         string IO_Flasher_cmd = System.BitConverter.ToString(BufferRX);
                         Special_cmd = false;
                         if (IO_Flasher_cmd.Contains("49"))
@@ -1383,7 +1381,7 @@ namespace IOFlasher
                     #region case Special_CMD_Type.Read_config_cmdSTM32:case Special_CMD_Type.Read_config_cmdSTM8: 
                     // STM8 config read: one block, passed straight to the main window. Its length
                     // is bytes 4–5 plus 8, as in the STM32 path.
-                    case 1:
+                    case (int)Special_CMD_Type.ReadConfigCmd:
                         string Read_cmd8 = System.BitConverter.ToString(BufferRX);
                         Read_cmd8 = Read_cmd8.Replace("-", "");
                         byte[] byteData8 = ConfigurationCMD.StringToByteArray(Read_cmd8);

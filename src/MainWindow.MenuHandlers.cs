@@ -583,7 +583,7 @@ namespace IOFlasher
                 {
                     main_win.IsEnabled = false;
 
-                    State.Special_cmd_State = 1;
+                    State.Special_cmd_State = (int)Special_CMD_Type.ReadConfigCmd;
 
                     FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                     FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
@@ -649,7 +649,7 @@ namespace IOFlasher
                 {
                     main_win.IsEnabled = false;
 
-                    State.Special_cmd_State = 1;
+                    State.Special_cmd_State = (int)Special_CMD_Type.ReadConfigCmd;
 
                     FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                     FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
@@ -694,7 +694,7 @@ namespace IOFlasher
 
                     // State moves from 1 to 6 only after send returns, so state 1 lasts just for
                     // the send itself.
-                    State.Special_cmd_State = 6;
+                    State.Special_cmd_State = (int)Special_CMD_Type.ClearErrorCmd;
                     State.Special_prev_State = used_state;
                 }
             }
@@ -714,7 +714,7 @@ namespace IOFlasher
 
                 if (db9.OpenPort())
                 {
-                    State.Special_cmd_State = 8;
+                    State.Special_cmd_State = (int)Special_CMD_Type.ErraseIO_FlashCmd;
 
                     FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                     FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
@@ -754,7 +754,7 @@ namespace IOFlasher
                     Array.Clear(db9.BufferRX, 0, db9.BufferRX.Length);
                     db9.send(FlashBuffer.TX_Serial_Data.ToArray(), 0, FlashBuffer.TX_Serial_Data.ToArray().Length);
 
-                    State.Special_cmd_State = 6;
+                    State.Special_cmd_State = (int)Special_CMD_Type.ClearErrorCmd;
                     State.Special_prev_State = used_state;
                 }
             }
@@ -779,7 +779,7 @@ namespace IOFlasher
 
                         // State 6 is set before the frame is built, unlike the read commands,
                         // which go through state 1 first.
-                        State.Special_cmd_State = 6;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ClearErrorCmd;
 
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
@@ -836,7 +836,7 @@ namespace IOFlasher
                     if (db9.OpenPort())
                     {
 
-                        State.Special_cmd_State = 6;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ClearErrorCmd;
 
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;

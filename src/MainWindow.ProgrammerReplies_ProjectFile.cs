@@ -130,7 +130,7 @@ namespace IOFlasher
                             // State 4 is set before the frame is sent, so it is already in place
                             // when the programmer answers. The target-voltage button uses 2 and
                             // the chip-count button uses 3.
-                            State.Special_cmd_State = 4;
+                            State.Special_cmd_State = (int)Special_CMD_Type.ReadSerialCMD;
                             {
                                 // The frame is two header bytes, a command type and a command id.
                                 // The command carries no address and no data.
@@ -440,7 +440,7 @@ namespace IOFlasher
                     {
                         // State 2 selects the target-voltage reply. The frame layout matches the
                         // serial-number request.
-                        State.Special_cmd_State = 2;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ReadVoltageCMD;
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
                         FlashBuffer.header[2] = DB9.CMDTYPE.CMD_NO_ADDR_NO_DATA;
@@ -483,7 +483,7 @@ namespace IOFlasher
                     {
                         // State 3 selects the chip-count reply. The frame layout matches the
                         // serial-number request.
-                        State.Special_cmd_State = 3;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ReadChipCounterCMD;
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
                         FlashBuffer.header[2] = DB9.CMDTYPE.CMD_NO_ADDR_NO_DATA;

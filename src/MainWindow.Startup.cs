@@ -175,7 +175,7 @@ namespace IOFlasher
                         // Special_cmd_State is set to 7 before sending so the reply to this type
                         // query can be told apart from the serial number (10) and firmware (11)
                         // replies.
-                        State.Special_cmd_State = 7;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ReadIO_FlasherCMD;
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
                         FlashBuffer.header[2] = DB9.CMDTYPE.CMD_NO_ADDR_NO_DATA;

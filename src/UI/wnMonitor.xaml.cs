@@ -71,7 +71,7 @@ namespace IOFlasher.UI
                     {
                         // This must be set before send so the reply handler knows which request it
                         // is answering. Here 4 means serial, 2 means voltage and 3 means counter.
-                        State.Special_cmd_State = 4;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ReadSerialCMD;
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
                         FlashBuffer.header[2] = DB9.CMDTYPE.CMD_NO_ADDR_NO_DATA;
@@ -111,7 +111,7 @@ namespace IOFlasher.UI
                     if (((MainWindow)Application.Current.MainWindow).db9.OpenPort())
                     {
                         // The reply handler uses state 2 to treat the reply as the target voltage.
-                        State.Special_cmd_State = 2;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ReadVoltageCMD;
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
                         FlashBuffer.header[2] = DB9.CMDTYPE.CMD_NO_ADDR_NO_DATA;
@@ -153,7 +153,7 @@ namespace IOFlasher.UI
                     {
                         // The reply handler uses state 3 to treat the reply as the programming
                         // counter.
-                        State.Special_cmd_State = 3;
+                        State.Special_cmd_State = (int)Special_CMD_Type.ReadChipCounterCMD;
                         FlashBuffer.header[0] = DB9.HAEDER_FOOTER.HEADER0;
                         FlashBuffer.header[1] = DB9.HAEDER_FOOTER.HEADER1;
                         FlashBuffer.header[2] = DB9.CMDTYPE.CMD_NO_ADDR_NO_DATA;
