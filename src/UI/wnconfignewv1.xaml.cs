@@ -32,12 +32,12 @@ namespace IOFlasher.UI
             this.cberase.Items.Add("Block Erase");
             this.cberase.Items.Add("Full Erase");
             this.cberase.Items.Add("No Erase");
-            this.rbVDE.IsChecked = new bool?(true);
-            this.rbVDD.IsChecked = new bool?(false);
-            this.rbMFGDisable.IsChecked = new bool?(false);
-            this.rbMFGEnable.IsChecked = new bool?(true);
-            this.rbEncrpEnable.IsChecked = new bool?(true);
-            this.rbEncrpDisable.IsChecked = new bool?(false);
+            this.rbVDE.IsChecked = true;
+            this.rbVDD.IsChecked = false;
+            this.rbMFGDisable.IsChecked = false;
+            this.rbMFGEnable.IsChecked = true;
+            this.rbEncrpEnable.IsChecked = true;
+            this.rbEncrpDisable.IsChecked = false;
             // Save block choices are 0 through 16, with each index equal to its value.
             for (int i = 0; i <= 16; i++)
             {
@@ -91,11 +91,11 @@ namespace IOFlasher.UI
             }
             if (Config_Model.Verify_Device_ID == "255")
             {
-                this.rbVDE.IsChecked = new bool?(true);
+                this.rbVDE.IsChecked = true;
             }
             if (Config_Model.Verify_Device_ID == "0")
             {
-                this.rbVDD.IsChecked = new bool?(true);
+                this.rbVDD.IsChecked = true;
             }
             if (Config_Model.ICP_DualBuff_Write == "FF" || Config_Model.ICP_DualBuff_Write == null)
             {
@@ -103,11 +103,11 @@ namespace IOFlasher.UI
             }
             if (Config_Model.ICP_DualBuff_Write == "255")
             {
-                this.rbICPDBWE.IsChecked = new bool?(true);
+                this.rbICPDBWE.IsChecked = true;
             }
             if (Config_Model.ICP_DualBuff_Write == "0")
             {
-                this.rbICPDBWD.IsChecked = new bool?(true);
+                this.rbICPDBWD.IsChecked = true;
             }
             if (Config_Model.Comm_Protocol == "FF" || Config_Model.Comm_Protocol == null)
             {
@@ -144,11 +144,11 @@ namespace IOFlasher.UI
             }
             if (Config_Model.Unprotect_B4_Prog == "255")
             {
-                this.chkUNBP.IsChecked = new bool?(true);
+                this.chkUNBP.IsChecked = true;
             }
             if (Config_Model.Unprotect_B4_Prog == "0")
             {
-                this.chkUNBP.IsChecked = new bool?(false);
+                this.chkUNBP.IsChecked = false;
             }
             // This device type is compared with its trailing spaces; for it the save block is
             // forced to 0 and locked.
@@ -173,28 +173,28 @@ namespace IOFlasher.UI
             this.txtOBtAdrs.Text = Config_Model.OPTIONBYTEADDRESS;
             if (Config_Model.PMOnline == "255")
             {
-                this.rbMonline.IsChecked = new bool?(true);
+                this.rbMonline.IsChecked = true;
             }
             if (Config_Model.PMOnline == "0")
             {
-                this.rbMoffline.IsChecked = new bool?(true);
+                this.rbMoffline.IsChecked = true;
             }
             if (Config_Model.LopEnable == "255")
             {
-                this.rbLOPEnable.IsChecked = new bool?(true);
+                this.rbLOPEnable.IsChecked = true;
             }
             if (Config_Model.LopEnable == "0")
             {
-                this.rbLOPDisable.IsChecked = new bool?(true);
+                this.rbLOPDisable.IsChecked = true;
             }
             this.txtCounterLimit.Text = Config_Model.Loctxt;
             if (Config_Model.SnEnable == "255")
             {
-                this.rbSNPEnable.IsChecked = new bool?(true);
+                this.rbSNPEnable.IsChecked = true;
             }
             if (Config_Model.SnEnable == "0")
             {
-                this.rbSNPDisable.IsChecked = new bool?(true);
+                this.rbSNPDisable.IsChecked = true;
             }
             this.txtMemAddress.Text = Config_Model.SnMemAddress;
             this.txtIncrementBy.Text = Config_Model.SnIncrement;
@@ -204,11 +204,11 @@ namespace IOFlasher.UI
             this.txtSerialNBase.Text = text.Replace("-", "");
             if (Config_Model.PSEnable == "255")
             {
-                this.rbPSSEnable.IsChecked = new bool?(true);
+                this.rbPSSEnable.IsChecked = true;
             }
             if (Config_Model.PSEnable == "0")
             {
-                this.rbPSSDisable.IsChecked = new bool?(true);
+                this.rbPSSDisable.IsChecked = true;
             }
             this.cbSupplyfrProgrammer.SelectedValue = Config_Model.PSSupplyP;
             // A delay of 0 is raised to 1, the same floor the delay text boxes enforce.
@@ -229,11 +229,11 @@ namespace IOFlasher.UI
             string encyptioKey_Addr = Config_Model.EncyptioKey_Addr;
             if (Config_Model.POFlashMem == "255")
             {
-                this.chkFlashMemory.IsChecked = new bool?(true);
+                this.chkFlashMemory.IsChecked = true;
             }
             if (Config_Model.POFlashMem == "0")
             {
-                this.chkFlashMemory.IsChecked = new bool?(false);
+                this.chkFlashMemory.IsChecked = false;
             }
             // Parts in this list have no programmable EEPROM, so EEPROM programming is turned off
             // and locked before the flag is read back.
@@ -244,11 +244,11 @@ namespace IOFlasher.UI
             }
             if (Config_Model.POEEPROMMem == "255")
             {
-                this.ChkEEPROMemory.IsChecked = new bool?(true);
+                this.ChkEEPROMemory.IsChecked = true;
             }
             if (Config_Model.POEEPROMMem == "0")
             {
-                this.ChkEEPROMemory.IsChecked = new bool?(false);
+                this.ChkEEPROMemory.IsChecked = false;
             }
             if (Config_Model.EEPROMSIZE == "0")
             {
@@ -260,45 +260,45 @@ namespace IOFlasher.UI
             }
             if (Config_Model.POOptionByte == "255")
             {
-                this.chkOptionByte.IsChecked = new bool?(true);
+                this.chkOptionByte.IsChecked = true;
             }
             if (Config_Model.POOptionByte == "0")
             {
-                this.chkOptionByte.IsChecked = new bool?(false);
+                this.chkOptionByte.IsChecked = false;
             }
             if (Config_Model.Mem3_Burn_Mem == "255")
             {
-                this.chkOtpByte.IsChecked = new bool?(true);
+                this.chkOtpByte.IsChecked = true;
             }
             if (Config_Model.Mem3_Burn_Mem == "0")
             {
-                this.chkOtpByte.IsChecked = new bool?(false);
+                this.chkOtpByte.IsChecked = false;
             }
             // PPCEBP is used as an index into the erase list and must stay within 0-2.
             this.cberase.SelectedIndex = (int)Convert.ToInt16(Config_Model.PPCEBP);
             if (Config_Model.PPVAP == "255")
             {
-                this.chkVAP.IsChecked = new bool?(true);
+                this.chkVAP.IsChecked = true;
             }
             if (Config_Model.PPVAP == "0")
             {
-                this.chkVAP.IsChecked = new bool?(false);
+                this.chkVAP.IsChecked = false;
             }
             if (Config_Model.PRRBP == "255")
             {
-                this.chkRRBP.IsChecked = new bool?(true);
+                this.chkRRBP.IsChecked = true;
             }
             if (Config_Model.PRRBP == "0")
             {
-                this.chkRRBP.IsChecked = new bool?(false);
+                this.chkRRBP.IsChecked = false;
             }
             if (Config_Model.PRSAP == "255")
             {
-                this.chkRSAP.IsChecked = new bool?(true);
+                this.chkRSAP.IsChecked = true;
             }
             if (Config_Model.PRSAP == "0")
             {
-                this.chkRSAP.IsChecked = new bool?(false);
+                this.chkRSAP.IsChecked = false;
             }
             if (Config_Model.Mfg_Data_Enable == "FF" || Config_Model.Mfg_Data_Enable == null)
             {
@@ -505,27 +505,19 @@ namespace IOFlasher.UI
                     Config_Model.G_DEVICE_FAMILY_NAME = this.cbDevFemly.SelectedValue.ToString();
                     Config_Model.G_DEVICE_PART_NO = this.cbPartNo.SelectedValue.ToString();
                     Config_Model.C_DEVICE_PART_NO = this.cbPartNo.SelectedValue.ToString();
-                    bool? isChecked = this.rbVDE.IsChecked;
-                    bool flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbVDE.IsChecked == true)
                     {
                         Config_Model.Verify_Device_ID = "255";
                     }
-                    isChecked = this.rbVDD.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbVDD.IsChecked == true)
                     {
                         Config_Model.Verify_Device_ID = "0";
                     }
-                    isChecked = this.rbICPDBWE.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbICPDBWE.IsChecked == true)
                     {
                         Config_Model.ICP_DualBuff_Write = "255";
                     }
-                    isChecked = this.rbICPDBWD.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbICPDBWD.IsChecked == true)
                     {
                         Config_Model.ICP_DualBuff_Write = "0";
                     }
@@ -554,27 +546,19 @@ namespace IOFlasher.UI
                         Config_Model.Comm_Protocol_Speed = "3E8";
                     }
                     Config_Model.SAVEBLOCKNUMBER = this.cbSBLOKN.SelectedValue.ToString();
-                    isChecked = this.rbMonline.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbMonline.IsChecked == true)
                     {
                         Config_Model.PMOnline = "255";
                     }
-                    isChecked = this.rbMoffline.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbMoffline.IsChecked == true)
                     {
                         Config_Model.PMOnline = "0";
                     }
-                    isChecked = this.rbLOPEnable.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbLOPEnable.IsChecked == true)
                     {
                         Config_Model.LopEnable = "255";
                     }
-                    isChecked = this.rbLOPDisable.IsChecked;
-                    flag = true;
-                    if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                    if (this.rbLOPDisable.IsChecked == true)
                     {
                         Config_Model.LopEnable = "0";
                     }
@@ -595,66 +579,46 @@ namespace IOFlasher.UI
                         Config_Model.SnMemAddress = this.txtMemAddress.Text;
                         Config_Model.SnIncrement = this.txtIncrementBy.Text;
                         Config_Model.SnSerialBase = this.txtSerialNBase.Text;
-                        isChecked = this.rbPSSEnable.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.rbPSSEnable.IsChecked == true)
                         {
                             Config_Model.PSEnable = "255";
                         }
-                        isChecked = this.rbPSSDisable.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.rbPSSDisable.IsChecked == true)
                         {
                             Config_Model.PSEnable = "0";
                         }
                         Config_Model.PSSupplyP = this.cbSupplyfrProgrammer.SelectedValue.ToString();
                         Config_Model.PSDelayBefore = this.txtDelayBProgamming.Text;
                         Config_Model.PDDealyAfter = this.txtDelayAProgammig.Text;
-                        isChecked = this.chkFlashMemory.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkFlashMemory.IsChecked == true)
                         {
                             Config_Model.POFlashMem = "255";
                         }
-                        isChecked = this.chkFlashMemory.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkFlashMemory.IsChecked == false)
                         {
                             Config_Model.POFlashMem = "0";
                         }
-                        isChecked = this.ChkEEPROMemory.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.ChkEEPROMemory.IsChecked == true)
                         {
                             Config_Model.POEEPROMMem = "255";
                         }
-                        isChecked = this.ChkEEPROMemory.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.ChkEEPROMemory.IsChecked == false)
                         {
                             Config_Model.POEEPROMMem = "0";
                         }
-                        isChecked = this.chkOptionByte.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkOptionByte.IsChecked == true)
                         {
                             Config_Model.POOptionByte = "255";
                         }
-                        isChecked = this.chkOptionByte.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkOptionByte.IsChecked == false)
                         {
                             Config_Model.POOptionByte = "0";
                         }
-                        isChecked = this.chkOtpByte.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkOtpByte.IsChecked == true)
                         {
                             Config_Model.Mem3_Burn_Mem = "255";
                         }
-                        isChecked = this.chkOtpByte.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkOtpByte.IsChecked == false)
                         {
                             Config_Model.Mem3_Burn_Mem = "0";
                         }
@@ -673,51 +637,35 @@ namespace IOFlasher.UI
                         {
                             Config_Model.PPCEBP = "2";
                         }
-                        isChecked = this.chkVAP.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkVAP.IsChecked == true)
                         {
                             Config_Model.PPVAP = "255";
                         }
-                        isChecked = this.chkVAP.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkVAP.IsChecked == false)
                         {
                             Config_Model.PPVAP = "0";
                         }
-                        isChecked = this.chkRRBP.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkRRBP.IsChecked == true)
                         {
                             Config_Model.PRRBP = "255";
                         }
-                        isChecked = this.chkRRBP.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkRRBP.IsChecked == false)
                         {
                             Config_Model.PRRBP = "0";
                         }
-                        isChecked = this.chkRSAP.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkRSAP.IsChecked == true)
                         {
                             Config_Model.PRSAP = "255";
                         }
-                        isChecked = this.chkRSAP.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkRSAP.IsChecked == false)
                         {
                             Config_Model.PRSAP = "0";
                         }
-                        isChecked = this.chkUNBP.IsChecked;
-                        flag = true;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkUNBP.IsChecked == true)
                         {
                             Config_Model.Unprotect_B4_Prog = "255";
                         }
-                        isChecked = this.chkUNBP.IsChecked;
-                        flag = false;
-                        if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+                        if (this.chkUNBP.IsChecked == false)
                         {
                             Config_Model.Unprotect_B4_Prog = "0";
                         }
