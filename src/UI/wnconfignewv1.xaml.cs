@@ -200,8 +200,8 @@ namespace IOFlasher.UI
             this.txtIncrementBy.Text = Config_Model.SnIncrement;
             // The serial base buffer is shown as hex without dashes. Example: {0x00,0x1A} shows as
             // "001A".
-            string text = BitConverter.ToString(Config_Model.Snbase_Buff);
-            this.txtSerialNBase.Text = text.Replace("-", "");
+            string serialBaseHex = BitConverter.ToString(Config_Model.Snbase_Buff);
+            this.txtSerialNBase.Text = serialBaseHex.Replace("-", "");
             if (Config_Model.PSEnable == "255")
             {
                 this.rbPSSEnable.IsChecked = true;
@@ -356,9 +356,9 @@ namespace IOFlasher.UI
             // cleared; load_Controller then skips the lookup.
             this.identer = 0;
             // Throws if no manufacturer is selected, for example when the list is cleared.
-            string text = this.cbManufacturer.SelectedItem.ToString();
+            string manufacturer = this.cbManufacturer.SelectedItem.ToString();
             ConfigurationBL configurationBL = new ConfigurationBL();
-            System.Data.DataSet deviceFamilyDetailsByManufacturer = configurationBL.GetDeviceFamilyDetailsByManufacturer(text);
+            System.Data.DataSet deviceFamilyDetailsByManufacturer = configurationBL.GetDeviceFamilyDetailsByManufacturer(manufacturer);
             if (deviceFamilyDetailsByManufacturer == null)
             {
                 this.identer = 1;
@@ -377,7 +377,7 @@ namespace IOFlasher.UI
                     {
                         // The family column is named after the manufacturer, so the selected
                         // manufacturer text is used as the column key.
-                        this.cbDevFemly.Items.Add(dataRow[text].ToString());
+                        this.cbDevFemly.Items.Add(dataRow[manufacturer].ToString());
                     }
                 }
             }
@@ -389,9 +389,9 @@ namespace IOFlasher.UI
             bool result = true;
             if (this.identer != 1)
             {
-                string text = this.cbDevFemly.SelectedItem.ToString();
+                string family = this.cbDevFemly.SelectedItem.ToString();
                 ConfigurationBL configurationBL = new ConfigurationBL();
-                System.Data.DataSet partDetailsByDeviceFamily = configurationBL.GetPartDetailsByDeviceFamily(text);
+                System.Data.DataSet partDetailsByDeviceFamily = configurationBL.GetPartDetailsByDeviceFamily(family);
                 if (partDetailsByDeviceFamily == null)
                 {
                     this.cbPartNo.Items.Clear();
@@ -571,11 +571,11 @@ namespace IOFlasher.UI
                         // These hex parses throw on empty or non-hex model values, which aborts
                         // the apply through the catch; int.Parse also rejects addresses above
                         // 7FFFFFFF.
-                        uint num = Convert.ToUInt32(int.Parse(Config_Model.FLASHADDRESS, System.Globalization.NumberStyles.HexNumber));
-                        uint num2 = num + Convert.ToUInt32(int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber));
-                        uint num3 = Convert.ToUInt32(int.Parse(Config_Model.EEPROMADDRESS, System.Globalization.NumberStyles.HexNumber));
-                        uint num4 = num3 + Convert.ToUInt32(int.Parse(Config_Model.EEPROMSIZE, System.Globalization.NumberStyles.HexNumber));
-                        uint num5 = Convert.ToUInt32(int.Parse(Config_Model.SnMemAddress, System.Globalization.NumberStyles.HexNumber));
+                        uint flashStart = Convert.ToUInt32(int.Parse(Config_Model.FLASHADDRESS, System.Globalization.NumberStyles.HexNumber));
+                        uint flashEnd = flashStart + Convert.ToUInt32(int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber));
+                        uint eepromStart = Convert.ToUInt32(int.Parse(Config_Model.EEPROMADDRESS, System.Globalization.NumberStyles.HexNumber));
+                        uint eepromEnd = eepromStart + Convert.ToUInt32(int.Parse(Config_Model.EEPROMSIZE, System.Globalization.NumberStyles.HexNumber));
+                        uint serialAddress = Convert.ToUInt32(int.Parse(Config_Model.SnMemAddress, System.Globalization.NumberStyles.HexNumber));
                         Config_Model.SnMemAddress = this.txtMemAddress.Text;
                         Config_Model.SnIncrement = this.txtIncrementBy.Text;
                         Config_Model.SnSerialBase = this.txtSerialNBase.Text;
@@ -693,19 +693,19 @@ namespace IOFlasher.UI
                 this.btnSave.IsEnabled = true;
                 System.Data.DataTable dt = new System.Data.DataTable();
                 List<Config_Model> queryResult = new List<Config_Model>();
-                string text = this.cbPartNo.SelectedItem.ToString();
-                string text2 = this.cbDevFemly.SelectedItem.ToString();
-                string text3 = text;
+                string partNo = this.cbPartNo.SelectedItem.ToString();
+                string family = this.cbDevFemly.SelectedItem.ToString();
+                string loaderName = partNo;
                 // Only STM32 parts are configured here; any other part closes this window and
                 // opens wnConfig with the chosen family and part.
-                if (text.Contains("STM32"))
+                if (partNo.Contains("STM32"))
                 {
                     ((MainWindow)Application.Current.MainWindow).db9.Close();
                     ((MainWindow)Application.Current.MainWindow).db9 = new DB9(Config_Model.G_DEVICE_FAMILY_NAME);
                     // An empty search result means no bootloader file for the part, and Save stays
                     // disabled.
-                    text3 = clsCommon.Bootloader_file_Search(text3);
-                    if (text3 == "")
+                    loaderName = clsCommon.Bootloader_file_Search(loaderName);
+                    if (loaderName == "")
                     {
                         MessageBox.Show("Bootloder File not avilable", "Bootloader", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         this.btnSave.IsEnabled = false;
@@ -721,8 +721,8 @@ namespace IOFlasher.UI
                         // file is always loaded.
                         if (Config_Model.IsFileOpen)
                         {
-                            string text4 = clsCommon.Bootloader_file_Verion(text3);
-                            if (text4 != Config_Model.BL_Version)
+                            string loaderVersion = clsCommon.Bootloader_file_Verion(loaderName);
+                            if (loaderVersion != Config_Model.BL_Version)
                             {
                                 MessageBoxResult messageBoxResult = MessageBox.Show(string.Concat(new string[]
                                 {
@@ -731,24 +731,24 @@ namespace IOFlasher.UI
                                             "] flashloader file.",
                                             Environment.NewLine,
                                             " Do you want updated version [",
-                                            text4,
+                                            loaderVersion,
                                             "] flashloader file?"
                                 }), "Flashloader file update", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                                 if (messageBoxResult == MessageBoxResult.Yes)
                                 {
-                                    Config_Model.BL_Version = text4;
-                                    text3 = clsCommon.Bootloader_file_Search(text3);
-                                    Config_Model.BOOTLODEFILE_Buff = File.ReadAllBytes(clsCommon.AppPath("STM32\\" + text3 + ".iobl"));
+                                    Config_Model.BL_Version = loaderVersion;
+                                    loaderName = clsCommon.Bootloader_file_Search(loaderName);
+                                    Config_Model.BOOTLODEFILE_Buff = File.ReadAllBytes(clsCommon.AppPath("STM32\\" + loaderName + ".iobl"));
                                     Config_Model.IsFileOpen = false;
                                 }
                             }
                         }
                         else
                         {
-                            text3 = clsCommon.Bootloader_file_Search(text3);
-                            Config_Model.BOOTLODEFILE_Buff = File.ReadAllBytes(clsCommon.AppPath("STM32\\" + text3 + ".iobl"));
+                            loaderName = clsCommon.Bootloader_file_Search(loaderName);
+                            Config_Model.BOOTLODEFILE_Buff = File.ReadAllBytes(clsCommon.AppPath("STM32\\" + loaderName + ".iobl"));
                         }
-                        dt = clsAllQuery.InstantaniousDataList_Search(text2, text);
+                        dt = clsAllQuery.InstantaniousDataList_Search(family, partNo);
                         int index = 0;
                         if (dt.Rows != null && dt.Rows.Count > 0)
                         {
@@ -773,7 +773,7 @@ namespace IOFlasher.UI
                             Config_Model.G_DEVICE_PART_ID = dt.Rows[index]["Part_id"].ToString();
                             Config_Model.volt_min = dt.Rows[index]["Min_Prog_Volt"].ToString();
                             Config_Model.volt_max = dt.Rows[index]["SVDD_Max"].ToString();
-                            string value = dt.Rows[index]["VDD_Def"].ToString();
+                            string defaultSupply = dt.Rows[index]["VDD_Def"].ToString();
                             Config_Model.NoOfPage2Erase = dt.Rows[index]["Num_of_Page"].ToString();
                             Config_Model.MassEraseTime = dt.Rows[index]["Flash_Mass_Erase_Time"].ToString();
                             Config_Model.Equal_Flash_Page_Size = dt.Rows[index]["Equal_Flash_Page_Size"].ToString();
@@ -814,21 +814,19 @@ namespace IOFlasher.UI
                                 // V steps; the +0.1 margin offsets floating-point drift so the
                                 // maximum is still listed. Example: 1.8 to 3.6 gives 1.8, 1.9 ...
                                 // 3.6.
-                                double num = Convert.ToDouble(Config_Model.volt_min);
-                                double num2 = Convert.ToDouble(Config_Model.volt_max);
-                                double num3 = 0.0;
-                                num3 = num;
+                                double voltMin = Convert.ToDouble(Config_Model.volt_min);
+                                double voltMax = Convert.ToDouble(Config_Model.volt_max);
+                                double volt = voltMin;
                                 this.cbSupplyfrProgrammer.Items.Clear();
-                                while (num3 <= num2 + 0.1)
+                                while (volt <= voltMax + 0.1)
                                 {
-                                    string item = string.Format("{0:0.0}", num3);
+                                    string item = string.Format("{0:0.0}", volt);
                                     // The list is cleared first, so picking another part
                                     // replaces the voltage range.
                                     this.cbSupplyfrProgrammer.Items.Add(item);
-                                    num3 += 0.1;
+                                    volt += 0.1;
                                 }
-                                int value2 = this.cbSupplyfrProgrammer.Items.Count;
-                                this.cbSupplyfrProgrammer.SelectedValue = value;
+                                this.cbSupplyfrProgrammer.SelectedValue = defaultSupply;
                                 // Throws if VDD_Def is not one of the listed voltages, since no
                                 // item is then selected.
                                 Config_Model.PSSupplyP = this.cbSupplyfrProgrammer.SelectedItem.ToString();
@@ -847,8 +845,8 @@ namespace IOFlasher.UI
                     }
                     if (Config_Model.conwin)
                     {
-                        Config_Model.G_DEVICE_FAMILY_NAME = text2;
-                        Config_Model.G_DEVICE_PART_NO = text;
+                        Config_Model.G_DEVICE_FAMILY_NAME = family;
+                        Config_Model.G_DEVICE_PART_NO = partNo;
                         wnConfig wnConfig = new wnConfig();
                         wnConfig.ShowInTaskbar = false;
                         wnConfig.ShowDialog();
@@ -974,15 +972,14 @@ namespace IOFlasher.UI
                                 Config_Model.G_DEVICE_PART_NO,
                                 " config   setting applyed."
                     }));
-                    ArrayList arrayList = new ArrayList();
-                    ArrayList arrayList2 = new ArrayList();
-                    ArrayList value = new ArrayList();
+                    ArrayList encryptedLines = new ArrayList();
+                    ArrayList oneLine = new ArrayList();
                     // Each entry of Config_file_tamp_data becomes one encrypted, hex-encoded line
                     // of the default file, in the same order.
-                    foreach (string text in Config_Model.Config_file_tamp_data)
+                    foreach (string configLine in Config_Model.Config_file_tamp_data)
                     {
-                        byte[] value2 = clsSecurity.Encrypt(Encoding.ASCII.GetBytes(text));
-                        arrayList.Add(value2);
+                        byte[] encrypted = clsSecurity.Encrypt(Encoding.ASCII.GetBytes(configLine));
+                        encryptedLines.Add(encrypted);
                     }
                     // The file is deleted first because the loop below only appends; without this,
                     // old lines would remain ahead of the new ones.
@@ -990,20 +987,20 @@ namespace IOFlasher.UI
                     {
                         File.Delete(clsCommon.AppPath(clsCommon.Default_File_name));
                     }
-                    foreach (object value3 in arrayList)
+                    foreach (object encryptedLine in encryptedLines)
                     {
-                        arrayList2.Clear();
-                        arrayList2.Add(value3);
-                        // arrayList2 holds exactly one array here, so the flatten just yields that
+                        oneLine.Clear();
+                        oneLine.Add(encryptedLine);
+                        // oneLine holds exactly one array here, so the flatten just yields that
                         // array's bytes.
-                        byte[] bytes = (from array in arrayList2.Cast<byte[]>()
-                                        from b in array
+                        byte[] lineBytes = (from chunk in oneLine.Cast<byte[]>()
+                                        from b in chunk
                                         select b).ToArray<byte>();
-                        string text2 = BitConverter.ToString(bytes);
-                        text2 = text2.Replace("-", "");
-                        File.AppendAllText(clsCommon.AppPath(clsCommon.Default_File_name), text2 + Environment.NewLine);
+                        string lineHex = BitConverter.ToString(lineBytes);
+                        lineHex = lineHex.Replace("-", "");
+                        File.AppendAllText(clsCommon.AppPath(clsCommon.Default_File_name), lineHex + Environment.NewLine);
                     }
-                    string text3 = clsSecurity.CalculateMD5(clsCommon.AppPath(clsCommon.Default_File_name));
+                    string md5 = clsSecurity.CalculateMD5(clsCommon.AppPath(clsCommon.Default_File_name));
                     // The window closes only on a successful save; any exception is reported and
                     // leaves it open.
                     base.Close();
