@@ -545,10 +545,10 @@ namespace IOFlasher
                         // hex digits. For example, FLASHADDRESS "8000" with FLASHSIZE "8000" gives
                         // 0x8000 + 0x8000 - 8 = 0xFFF8, stored as "0000FFF8".
                         Config_Model.SnMemAddress =
-                            Convert.ToInt32(Convert.ToString(int.Parse(Config_Model.FLASHADDRESS,
+                            (int.Parse(Config_Model.FLASHADDRESS,
                                 System.Globalization.NumberStyles.HexNumber) +
                                              int.Parse(Config_Model.FLASHSIZE,
-                                                 System.Globalization.NumberStyles.HexNumber) - 8)).ToString("X").PadLeft(8, '0');
+                                                 System.Globalization.NumberStyles.HexNumber) - 8).ToString("X").PadLeft(8, '0');
                         if (Config_Model.G_DEVICE_FAMILY_NAME.Contains("STM8"))
                         {
                             Config_Model.Config_Buffer = ConfigurationCMD.config_Buffer();

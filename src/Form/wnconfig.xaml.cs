@@ -121,7 +121,7 @@ namespace IOFlasher.Form
             // as 8 hex digits. Example: FLASHADDRESS "8000" and FLASHSIZE "2000" give 0x8000 +
             // 0x2000 - 8 = 0x9FF8, written "00009FF8". Both strings must parse as hex or the
             // constructor throws.
-            Config_Model.SnMemAddress = Convert.ToInt32(Convert.ToString((int.Parse(Config_Model.FLASHADDRESS, System.Globalization.NumberStyles.HexNumber)) + (int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber)) - 8)).ToString("X").PadLeft(8, '0');
+            Config_Model.SnMemAddress = ((int.Parse(Config_Model.FLASHADDRESS, System.Globalization.NumberStyles.HexNumber)) + (int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber)) - 8).ToString("X").PadLeft(8, '0');
 
             txtMemAddress.Text = Config_Model.SnMemAddress;
             txtIncrementBy.Text = Config_Model.SnIncrement;
@@ -664,7 +664,7 @@ namespace IOFlasher.Form
                         // Same derivation as in cofigByDefualt: the serial number address defaults
                         // to flash end minus 8 bytes for the newly picked part, so changing part
                         // always resets the address box.
-                        Config_Model.SnMemAddress = Convert.ToInt32(Convert.ToString((int.Parse(Config_Model.FLASHADDRESS, System.Globalization.NumberStyles.HexNumber)) + (int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber)) - 8)).ToString("X").PadLeft(8, '0');
+                        Config_Model.SnMemAddress = ((int.Parse(Config_Model.FLASHADDRESS, System.Globalization.NumberStyles.HexNumber)) + (int.Parse(Config_Model.FLASHSIZE, System.Globalization.NumberStyles.HexNumber)) - 8).ToString("X").PadLeft(8, '0');
 
                         txtMemAddress.Text = Config_Model.SnMemAddress;
 

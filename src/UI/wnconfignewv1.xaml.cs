@@ -167,7 +167,7 @@ namespace IOFlasher.UI
             }
             // SAVEBLOCKNUMBER is used directly as an index into the 0-16 list, so a value above 16
             // leaves no selection or throws.
-            this.cbSBLOKN.SelectedIndex = (int)Convert.ToInt16(Config_Model.SAVEBLOCKNUMBER);
+            this.cbSBLOKN.SelectedIndex = Convert.ToInt16(Config_Model.SAVEBLOCKNUMBER);
             this.txtflsadrs.Text = Config_Model.FLASHADDRESS;
             this.txtEPROMAdrs.Text = Config_Model.EEPROMADDRESS;
             this.txtOBtAdrs.Text = Config_Model.OPTIONBYTEADDRESS;
@@ -275,7 +275,7 @@ namespace IOFlasher.UI
                 this.chkOtpByte.IsChecked = false;
             }
             // PPCEBP is used as an index into the erase list and must stay within 0-2.
-            this.cberase.SelectedIndex = (int)Convert.ToInt16(Config_Model.PPCEBP);
+            this.cberase.SelectedIndex = Convert.ToInt16(Config_Model.PPCEBP);
             if (Config_Model.PPVAP == "255")
             {
                 this.chkVAP.IsChecked = true;
@@ -880,13 +880,13 @@ namespace IOFlasher.UI
                     // digits. Example: FLASHADDRESS "08000000", FLASHSIZE "10000" gives
                     // "0800FFF8". Only recomputed when the part differs from the saved default, so
                     // a kept part keeps its user-set address.
-                    Config_Model.SnMemAddress = Convert.ToInt32(Convert.ToString(int.Parse(Config_Model.FLASHADDRESS, NumberStyles.HexNumber) + int.Parse(Config_Model.FLASHSIZE, NumberStyles.HexNumber) - 8)).ToString("X").PadLeft(8, '0');
+                    Config_Model.SnMemAddress = (int.Parse(Config_Model.FLASHADDRESS, NumberStyles.HexNumber) + int.Parse(Config_Model.FLASHSIZE, NumberStyles.HexNumber) - 8).ToString("X").PadLeft(8, '0');
                     // Manufacturing data sits 256 bytes below the serial slot. Example: "0800FFF8"
                     // - 0x100 gives "0800FEF8".
-                    Config_Model.Mfg_Data_Addr = Convert.ToInt32(Convert.ToString(int.Parse(Config_Model.SnMemAddress, NumberStyles.HexNumber) - 256)).ToString("X").PadLeft(8, '0');
+                    Config_Model.Mfg_Data_Addr = (int.Parse(Config_Model.SnMemAddress, NumberStyles.HexNumber) - 256).ToString("X").PadLeft(8, '0');
                     // Encryption key area sits 160 (0xA0) bytes below the manufacturing data.
                     // Example: "0800FEF8" - 0xA0 gives "0800FE58".
-                    Config_Model.EncyptioKey_Addr = Convert.ToInt32(Convert.ToString(int.Parse(Config_Model.Mfg_Data_Addr, NumberStyles.HexNumber) - 160)).ToString("X").PadLeft(8, '0');
+                    Config_Model.EncyptioKey_Addr = (int.Parse(Config_Model.Mfg_Data_Addr, NumberStyles.HexNumber) - 160).ToString("X").PadLeft(8, '0');
                     // Apply_setting stores the address box, so it is given the new address.
                     this.txtMemAddress.Text = Config_Model.SnMemAddress;
                     ConfigurationCMD.defualt_option();
