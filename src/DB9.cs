@@ -235,22 +235,13 @@ namespace IOFlasher
 
         #region DataReceived Method 
         /// <summary>
-        /// Serial Data Buffer Read
-        /// STM32 gets generated when the data buffer contain
-        /// predefined byte count to be read ,default is one.
-        /// Status is returned by this event handler.
+        /// Reads what the port holds into BufferRX at RxCount and advances RxCount, for both receive
+        /// handlers. The read is limited to the free space left in BufferRX, so a long reply cannot
+        /// write past its 65536 bytes. Any extra bytes stay in the port's input buffer.
         /// </summary>
-        private void Serial_DataReceived_STM32(object sender, SerialDataReceivedEventArgs e)
+        private void Read_Into_BufferRX()
         {
-            #region for variable in serial data receiced 
-            // Pumps pending Windows Forms messages before the reply is processed.
-            System.Windows.Forms.Application.DoEvents();
-            int RxBytes = 0;
-            IOFlasher_Timer tmr = new IOFlasher_Timer(this);
-
-            // The read is limited to the free space left in BufferRX, so a long reply cannot write
-            // past its 65536 bytes. Any extra bytes stay in the port's input buffer.
-            RxBytes = this.BytesToRead;
+            int RxBytes = this.BytesToRead;
             int rxSpace = this.BufferRX.Length - (int)RxCount;
             if (RxBytes > rxSpace)
             {
@@ -263,6 +254,22 @@ namespace IOFlasher
                 RxBytes = this.Read(this.BufferRX, (int)RxCount, RxBytes);
             }
             RxCount += (uint)RxBytes;
+        }
+
+        /// <summary>
+        /// Serial Data Buffer Read
+        /// STM32 gets generated when the data buffer contain
+        /// predefined byte count to be read ,default is one.
+        /// Status is returned by this event handler.
+        /// </summary>
+        private void Serial_DataReceived_STM32(object sender, SerialDataReceivedEventArgs e)
+        {
+            #region for variable in serial data receiced 
+            // Pumps pending Windows Forms messages before the reply is processed.
+            System.Windows.Forms.Application.DoEvents();
+            IOFlasher_Timer tmr = new IOFlasher_Timer(this);
+
+            Read_Into_BufferRX();
             // A reply arrived, so the timer's retry budget is reset to 5 for the next command.
             IOFlasher_Timer.commandRetry_Counter = 5;
             byte[] dump_rx_d = BufferRX;//check the byte to contain ul data for dumping byte to be printed
@@ -932,22 +939,9 @@ namespace IOFlasher
             #region for variable in serial data receiced 
             System.Windows.Forms.Application.DoEvents();  
                  
-            int RxBytes = 0;
             IOFlasher_Timer tmr = new IOFlasher_Timer(this);
 
-            // The read is limited to the free space left in BufferRX. Reads go into BufferRX
-            // at RxCount, and RxCount is advanced by the count actually read.
-            RxBytes = this.BytesToRead;
-            int rxSpace = this.BufferRX.Length - (int)RxCount;
-            if (RxBytes > rxSpace)
-            {
-                RxBytes = rxSpace;
-            }
-            if (RxBytes > 0)
-            {
-                RxBytes = this.Read(this.BufferRX, (int)RxCount, RxBytes);
-            }
-            RxCount += (uint)RxBytes;
+            Read_Into_BufferRX();
             IOFlasher_Timer.commandRetry_Counter = 5;
             byte[] dump_rx_d = BufferRX;//check the byte to contain ul data for dumping byte to be printed
 #endregion
