@@ -43,10 +43,7 @@ namespace IOFlasher
                     {
                         if (!write_data(Config_Model._project_loc,
                             Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
-                        {
-                            txbSavemessage.Text = "Save failed";
                             return;
-                        }
 
                         txbSavemessage.Text = "Item's Saved";
                         Config_Model.Check_Save = false;
@@ -242,7 +239,6 @@ namespace IOFlasher
                                 if (!write_data(Config_Model._project_loc,
                                     Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
                                 {
-                                    txbSavemessage.Text = "Save failed";
                                     e.Cancel = true;
                                     return;
                                 }
@@ -298,10 +294,7 @@ namespace IOFlasher
                         {
                             if (!write_data(Config_Model._project_loc,
                                 Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
-                            {
-                                txbSavemessage.Text = "Save failed";
                                 return;
-                            }
 
                             txbSavemessage.Text = "Item's Saved";
                             Config_Model.Check_Save = false;
@@ -341,10 +334,7 @@ namespace IOFlasher
                     if (chkitem.Equals(MessageBoxResult.Yes))
                     {
                         if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
-                        {
-                            txbSavemessage.Text = "Save failed";
                             return;
-                        }
 
                         Config_Model.Check_Save = false;
                         Config_Model.IsProjectOpen = true;

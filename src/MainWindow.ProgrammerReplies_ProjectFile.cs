@@ -678,7 +678,7 @@ namespace IOFlasher
         }
 
         /// <summary>
-        /// Returns false when the project could not be written.
+        /// Returns false when the project could not be written, and then says so in the status text.
         /// </summary>
         public bool write_data(string fn, string projname,string projversion, string projpassword)
         {
@@ -799,7 +799,11 @@ namespace IOFlasher
 
                 }
             }
-            catch { return false; }
+            catch
+            {
+                txbSavemessage.Text = "Save failed";
+                return false;
+            }
             return true;
         }
         

@@ -930,10 +930,7 @@ namespace IOFlasher
                 {
                     //save method and call new project
                     if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
-                    {
-                        txbSavemessage.Text = "Save failed";
                         return;
-                    }
                     txbSavemessage.Text = "Item's Saved";
                     Config_Model.Check_Save = false;
                     Config_Model.IsProjectOpen = true;
@@ -986,10 +983,7 @@ namespace IOFlasher
                 {
                     //save method and call new project
                     if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
-                    {
-                        txbSavemessage.Text = "Save failed";
                         return;
-                    }
                     txbSavemessage.Text = "Item's Saved";
                     Config_Model.Check_Save = false;
                     if (Config_Model.newwin == true)

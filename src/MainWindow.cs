@@ -391,10 +391,7 @@ namespace IOFlasher
                     if (Config_Model.Check_Save == true)
                     {
                         if (!write_data(Config_Model._project_loc, Config_Model.Proj_NAME, Config_Model.Proj_VERSION, Config_Model.Proj_PASSWORD))
-                        {
-                            txbSavemessage.Text = "Save failed";
                             return;
-                        }
                         txbSavemessage.Text = "Item's Saved";
                         Config_Model.Check_Save = false;
                         Config_Model.IsProjectOpen = true;
