@@ -145,8 +145,8 @@ namespace IOFlasher
                 //for disable the programmer while ongoing programming
                 this.main_win.IsEnabled = false;
                 // Prog_Btn_Pressed guards against starting a second programming run while one is
-                // in progress. It is set here and is not cleared in this method, so something else
-                // must reset it before another run can start.
+                // in progress. It is set here and cleared in this method only when the run can't
+                // start, so otherwise something else must reset it before another run can start.
                 if (IOFlasher_Timer.Prog_Btn_Pressed == false)
                 {
                     db9.Counter = 0;
@@ -182,8 +182,7 @@ namespace IOFlasher
                                     // STM32 parts need a flashloader image from the STM32 folder,
                                     // named after the part number that Bootloader_file_Search
                                     // resolves. ReadAllBytes throws if that file is absent, and
-                                    // the empty catch below swallows the error, which leaves the
-                                    // window disabled.
+                                    // the catch below shows the error and ends the run.
                                     Config_Model.BOOTLODEFILE_Buff = System.IO.File.ReadAllBytes(clsCommon.AppPath(@"STM32\" + PARTNO + ".iobl"));
                                     Config_Model.Config_Buffer = ConfigurationCMD.config_Buffer_STM32();
 
@@ -234,6 +233,12 @@ namespace IOFlasher
                             this.main_win.IsEnabled = true;
                         }
                     }
+                    else
+                    {
+                        this.main_win.IsEnabled = true;
+                        IOFlasher_Timer.Prog_Btn_Pressed = false;
+                        MessageBox.Show("Programmer not detected, Please re-connect if aleady connected");
+                    }
                 }
                 else
                 {
@@ -241,9 +246,11 @@ namespace IOFlasher
                     MessageBox.Show("Programmer not detected, Please re-connect if aleady connected");
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                this.main_win.IsEnabled = true;
+                IOFlasher_Timer.Prog_Btn_Pressed = false;
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -361,6 +368,12 @@ namespace IOFlasher
                             this.main_win.IsEnabled = true;
                         }
                     }
+                    else
+                    {
+                        this.main_win.IsEnabled = true;
+                        IOFlasher_Timer.Prog_Btn_Pressed = false;
+                        MessageBox.Show("Programmer not detected, Please re-connect if aleady connected");
+                    }
                 }
                 else
                 {
@@ -370,10 +383,11 @@ namespace IOFlasher
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
-
+                this.main_win.IsEnabled = true;
+                IOFlasher_Timer.Prog_Btn_Pressed = false;
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
