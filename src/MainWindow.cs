@@ -696,12 +696,13 @@ namespace IOFlasher
                 try
                 {
                     // The provider is cast with as, so a provider of another type yields null. The
-                    // resulting exception is swallowed by the catch.
+                    // resulting exception is shown by the catch.
                     Be.Windows.Forms.DynamicFileByteProvider dynamicFileByteProvider = hb.ByteProvider as Be.Windows.Forms.DynamicFileByteProvider;
                     dynamicFileByteProvider.ApplyChanges();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
             finally
@@ -835,10 +836,10 @@ namespace IOFlasher
                 catch (System.IO.IOException)
                 {
                     // If the file is locked for writing, it is reopened read-only. A second
-                    // failure abandons the load.
+                    // failure is shown and abandons the load.
                     try { dynamicFileByteProvider = new Be.Windows.Forms.DynamicFileByteProvider(fileName, true, nIndex); }
 
-                    catch (System.IO.IOException) { return; }
+                    catch (System.IO.IOException ex) { MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error); return; }
                 }
 
 
@@ -884,8 +885,9 @@ namespace IOFlasher
                 DisplayText(hb);
                 UpdateFileSizeStatus(hb);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
             finally
