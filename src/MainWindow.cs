@@ -809,12 +809,12 @@ namespace IOFlasher
                         }
                         else if (Config_Model.IsAdvanceEnable)
                         {
-                            // In advanced mode every zero byte of arr becomes 0xFF. arr must be at
-                            // least end - st bytes long, or the loop throws and the load is
-                            // abandoned.
+                            // In advanced mode every zero byte of arr becomes 0xFF, and so does
+                            // every byte past the end of arr, as when the manufacturing data size
+                            // is raised.
                             for (int i = 0; i < data.Length; i++)
                             {
-                                if (arr[i] == 0)
+                                if (i >= arr.Length || arr[i] == 0)
                                 {
                                     data[i] = 0xFF;
                                 }
