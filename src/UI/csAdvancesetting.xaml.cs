@@ -42,8 +42,8 @@ namespace IOFlasher.UI
         public csAdvancesetting()
         {
             InitializeComponent();
-            // This stays true while the dialog is open. Only a successful Apply clears it at 985,
-            // so closing any other way leaves it set.
+            // This stays true while the dialog is open. Apply clears it, and the Advance button
+            // that opened the dialog clears it once the dialog is closed any other way.
             Config_Model.IsAdvanceEnable = true;
             // Only 1 to 5 are added, so the key count index is count - 1, as used at 218.
             for (int i = 1; i <= 256; i++)

@@ -1153,6 +1153,7 @@ namespace IOFlasher.UI
                 csAdvancesetting.ShowInTaskbar = false;
                 csAdvancesetting.Owner = this;
                 csAdvancesetting.ShowDialog();
+                Config_Model.IsAdvanceEnable = false;
                 this.txtMemAddress.Text = Config_Model.SnMemAddress;
             }
         }
