@@ -61,8 +61,8 @@ namespace IOFlasher
         /// </summary>
         private void cbLES_STB_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Config_Model.STMSL_HES_STB = true;
-            Config_Model.STMSL_LES_STB = false;
+            Config_Model.STMSL_HES_STB = false;
+            Config_Model.STMSL_LES_STB = true;
             optionByte_Update_STM8L();
         }
         /// <summary>
@@ -71,8 +71,8 @@ namespace IOFlasher
         /// </summary>
         private void cbHES_STB_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Config_Model.STMSL_HES_STB = false;
-            Config_Model.STMSL_LES_STB = true;
+            Config_Model.STMSL_HES_STB = true;
+            Config_Model.STMSL_LES_STB = false;
             optionByte_Update_STM8L();
         }
 
