@@ -19,16 +19,16 @@ namespace IOFlasher.UI
             InitializeComponent();
         }
         /// <summary>
-        /// The typed password is compared against the stored project password with all of its
-        /// spaces removed.
+        /// The typed password is compared against the stored project password, both with all of
+        /// their spaces removed.
         /// </summary>
         private void btnmypassword_Click(object sender, RoutedEventArgs e)
         {             
             Config_Model.Check_poject_pass = txtenterpassword.Password;
             
-            // Stripping spaces undoes the sixteen-character padding, but it also drops any spaces
-            // inside the stored password, while the typed value is compared unchanged.
-            if (Config_Model.Proj_PASSWORD.Replace(" ", "") == Config_Model.Check_poject_pass)
+            // Stripping spaces undoes the sixteen-character padding. The typed value is stripped
+            // too, because a save stores the password without its spaces.
+            if (Config_Model.Proj_PASSWORD.Replace(" ", "") == Config_Model.Check_poject_pass.Replace(" ", ""))
             {
                 MainWindow win = (MainWindow)Application.Current.MainWindow;
                 // The project has to be loaded first, because the fields read below are filled by
@@ -93,7 +93,7 @@ namespace IOFlasher.UI
                 // Return repeats the button check, but it does not write the open or failed
                 // attempt to the log.
                 Config_Model.Check_poject_pass = txtenterpassword.Password;
-                if (Config_Model.Proj_PASSWORD.Replace(" ", "")  ==  Config_Model.Check_poject_pass)
+                if (Config_Model.Proj_PASSWORD.Replace(" ", "")  ==  Config_Model.Check_poject_pass.Replace(" ", ""))
                 {
                     MainWindow win = (MainWindow)Application.Current.MainWindow;
                     win.Openproject_func(Config_Model.Check_poject_name);
