@@ -375,9 +375,9 @@ namespace IOFlasher
                         txbflashfilename.Text = "";
                         txbeepromfilename.Text = "";
 
-                        // An empty string, not null, is stored here, so later null checks on
-                        // _project_loc still treat the project as open.
-                        Config_Model._project_loc = "";
+                        // No location is stored, as at start, so Save offers to create a
+                        // project for the default one.
+                        Config_Model._project_loc = null;
                         main_win.Title = "Default";
                         txbSavemessage.Text = "Ready.";
 
@@ -415,7 +415,7 @@ namespace IOFlasher
                         txbflashfilename.Text = "";
                         txbeepromfilename.Text = "";
 
-                        Config_Model._project_loc = "";
+                        Config_Model._project_loc = null;
                         main_win.Title = "Default";
                         txbSavemessage.Text = "Ready.";
                     }
@@ -456,7 +456,7 @@ namespace IOFlasher
                     txbflashfilename.Text = "";
                     txbeepromfilename.Text = "";
 
-                    Config_Model._project_loc = "";
+                    Config_Model._project_loc = null;
                     main_win.Title = "Default";
                     txbSavemessage.Text = "Ready.";
                 }
