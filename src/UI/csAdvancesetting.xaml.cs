@@ -976,13 +976,12 @@ namespace IOFlasher.UI
                 else if (tamp_EncyptioKey_Size == "256bits")
                     tamp_EncyptioKey_Size = "32";
 
-                // SelectedValue is null with no selection, so ToString throws. The catch then
-                // skips the key size and count.
-                if (cbEnrpSize.SelectedValue.ToString() == "128bits")
+                // SelectedValue is null with no selection, which leaves the key size as it was.
+                if (Convert.ToString(cbEnrpSize.SelectedValue) == "128bits")
                     Config_Model.EncyptioKey_Size = "0";
-                else if (cbEnrpSize.SelectedValue.ToString() == "192bits")
+                else if (Convert.ToString(cbEnrpSize.SelectedValue) == "192bits")
                     Config_Model.EncyptioKey_Size = "1";
-                else if (cbEnrpSize.SelectedValue.ToString() == "256bits")
+                else if (Convert.ToString(cbEnrpSize.SelectedValue) == "256bits")
                     Config_Model.EncyptioKey_Size = "2";
 
                 // The count is stored as the item text, 1 to 5. On reload, 218 turns it back into
