@@ -684,9 +684,9 @@ namespace IOFlasher
         {
             try
             {
-                // A path without "ioproj" is treated as a folder. For example, "D:\work" with
-                // project "My Proj" becomes "D:\work\MyProj\MyProj.ioproj".
-                if (!fn.Contains("ioproj"))
+                // A path not ending in ".ioproj" is treated as a folder. For example, "D:\work"
+                // with project "My Proj" becomes "D:\work\MyProj\MyProj.ioproj".
+                if (!fn.EndsWith(".ioproj"))
                 {
                     fn = fn + "\\" + projname.Replace(" ", "") + "\\" + projname.Replace(" ", "") + ".ioproj";
                 }
