@@ -135,15 +135,18 @@ namespace IOFlasher.DAL
 			}
 			catch(SQLiteException)
 			{
-				// Errors are swallowed after rollback, so a failed statement returns 0, the same
-				// as a statement that matched no rows.
+				// Errors are rethrown after rollback, so a failed statement is not taken for one
+				// that matched no rows.
 				sqlTranscation.Rollback();
+				sqlConnection.Close();
+				throw;
 			}
 			catch(Exception)
 			{
 				sqlTranscation.Rollback();	
+				sqlConnection.Close();
+				throw;
 			}
-			// Close is reached on both paths because every exception is caught above.
 			sqlConnection.Close();
 			return roweffected;
 		}

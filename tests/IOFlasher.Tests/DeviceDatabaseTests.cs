@@ -116,5 +116,11 @@ namespace IOFlasher.Tests
                 Assert.Equal(4, Fill(conn, HexQuery, optId, null).Rows.Count);
             }
         }
+
+        [Fact]
+        public void FailedStatementIsReportedNotCountedAsNoRows()
+        {
+            Assert.Throws<SQLiteException>(() => new DataAccess().ExecuteNonQuery("UPDATE Manufacturer SET NoSuchColumn = 1"));
+        }
     }
 }
