@@ -77,13 +77,14 @@ namespace IOFlasher
         }
 
         /// <summary>
-        /// The next id is the row count plus one, so it can repeat an existing id if rows were
-        /// deleted.
+        /// The next id is one past the highest, so a deleted row's id is not given again.
         /// </summary>
         public static int Customer_InfoNext()
         {
             DataTable cr = clsAllQuery.CustomerDataList();
-            int b = cr.Rows.Count+1;
+            int b = 1;
+            foreach (DataRow row in cr.Rows)
+                b = Math.Max(b, Convert.ToInt32(row["ID_Customer"]) + 1);
             return b;
         }
         public static int User_InfoNext()

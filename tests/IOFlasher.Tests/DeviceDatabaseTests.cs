@@ -122,5 +122,23 @@ namespace IOFlasher.Tests
         {
             Assert.Throws<SQLiteException>(() => new DataAccess().ExecuteNonQuery("UPDATE Manufacturer SET NoSuchColumn = 1"));
         }
+
+        [Fact]
+        public void NextCustomerIdFollowsTheHighestAfterADeletion()
+        {
+            var db = new clsDataConnection();
+            db.ExeNonQuery("DROP TABLE IF EXISTS CustomerData");
+            Assert.True(db.ExeNonQuery("CREATE TABLE CustomerData (ID_Customer INTEGER)"));
+            try
+            {
+                // Customer 2 was deleted.
+                db.ExeNonQuery("INSERT INTO CustomerData VALUES (1), (3)");
+                Assert.Equal(4, clsAllQuery.Customer_InfoNext());
+            }
+            finally
+            {
+                db.ExeNonQuery("DROP TABLE CustomerData");
+            }
+        }
     }
 }
